@@ -1,0 +1,16 @@
+#region
+
+
+#endregion
+
+namespace GooglePlayGames.BasicApi
+{
+    /// <summary>
+    /// ReadNetworkOnly bypasses any cached copy. ReadCacheOrNetwork may return one.
+    /// </summary>
+    public enum DataSource
+    {
+        ReadCacheOrNetwork,
+        ReadNetworkOnly
+    }
+}

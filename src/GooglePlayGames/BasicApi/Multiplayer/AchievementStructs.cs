@@ -1,0 +1,9 @@
+#region
+
+
+#endregion
+
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    public delegate void MatchDelegate(TurnBasedMatch match, bool shouldAutoLaunch);
+}

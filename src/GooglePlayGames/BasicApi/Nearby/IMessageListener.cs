@@ -1,0 +1,13 @@
+namespace GooglePlayGames.BasicApi.Nearby
+{
+    public interface IMessageListener
+    {
+        /// <summary>
+        /// isReliableMessage reports which delivery mode carried the data.
+        /// </summary>
+        void OnMessageReceived(string remoteEndpointId, byte[] data,
+            bool isReliableMessage);
+
+        void OnRemoteEndpointDisconnected(string remoteEndpointId);
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+/// <summary>
+/// Has no members.
+/// </summary>
+public class ObtacleScriptSimple : MonoBehaviour {
+}

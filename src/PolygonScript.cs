@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PolygonScript : MonoBehaviour {
+
+	public float positionX;
+}

@@ -87,6 +87,8 @@ public static class Program
 		if (box != null) { s += " collider=" + box.size + (box.isTrigger ? " trigger" : ""); }
 		float z = g.transform.localRotation.eulerAngles.z;
 		if (z != 0) { s += " rotation=" + z.ToString("0.00"); }
+		AudioSource audio = g.GetComponent<AudioSource>();
+		if (audio != null && audio.lastPlayed != null) { s += " sound=" + audio.lastPlayed.name; }
 		LineRenderer line = g.GetComponent<LineRenderer>();
 		if (line != null) { s += " line=" + string.Join("-", line.positions.Select(p => p.ToString())); }
 		return s;

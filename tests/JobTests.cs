@@ -1,0 +1,203 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>One short test a job of JOBS.md, played through the host's scenes.</summary>
+public class JobTests
+{
+	[Fact]
+	public void Job01_SplashFadesOutBetweenTwoAndTwoAndAQuarterSeconds()
+	{
+		Play.Scene("StoryScene");
+		Play.Do("wait 1.98");
+		Assert.Equal(1f, Play.Alpha("SplashCanvas"), 2);
+		Play.Do("wait 0.12");
+		Assert.InRange(Play.Alpha("SplashCanvas"), 0.05f, 0.95f);
+		Play.Do("wait 0.2");
+		Assert.Equal(0f, Play.Alpha("SplashCanvas"), 2);
+	}
+
+	[Fact]
+	public void Job02_FirstLaunchTellsTheStoryThenLoads()
+	{
+		Play.Scene("StoryScene");
+		Play.Do("wait 0.1");
+		Assert.Equal(0f, Play.Alpha("FirstFrame"));
+		Play.Do("wait 3");
+		Assert.Equal(1f, Play.Alpha("FirstFrame"));
+		Assert.True(Play.Alpha("SecondFrame") < 1f);
+		Assert.Equal("story1", Play.Get<AudioSource>("FirstFrame").lastPlayed.name);
+		Play.Do("wait 1");
+		Assert.Equal("story2", Play.Get<AudioSource>("SecondFrame").lastPlayed.name);
+		Assert.True(Play.Until(() => Play.Alpha("MeetToiletFrame") == 1f, 5));
+		Play.Do("wait 1.9");
+		Assert.Equal("StoryScene", Engine.CurrentScene);
+		Play.Do("wait 0.2");
+		Assert.Equal("LoadScene", Engine.CurrentScene);
+	}
+
+	[Fact]
+	public void Job03_RepeatPlayerSkipsTheStory()
+	{
+		Play.Scene("StoryScene", "playcount=2");
+		Play.Do("wait 1");
+		Assert.Equal(1f, Play.Alpha("SecondFrame"));
+		Assert.Null(Play.Get<AudioSource>("FirstFrame").lastPlayed);
+		Play.Do("wait 0.9");
+		Assert.Equal("StoryScene", Engine.CurrentScene);
+		Play.Do("wait 0.2");
+		Assert.Equal("LoadScene", Engine.CurrentScene);
+	}
+
+	[Fact]
+	public void Job04_LoadScreenFadesInThenLoadsMainScene()
+	{
+		Play.Scene("LoadScene");
+		string log = Play.Do("wait 0.26");
+		Assert.Contains("[analytics] screen LoadScene", log);
+		Assert.InRange(Play.Alpha("LoadingText"), 0.3f, 0.7f);
+		Play.Do("wait 1.2");
+		Assert.Equal(1f, Play.Alpha("LoadingText"));
+		Assert.Equal("LoadScene", Engine.CurrentScene);
+		Play.Do("wait 0.2");
+		Assert.Equal("MainScene", Engine.CurrentScene);
+	}
+
+	[Fact]
+	public void Job05_HomeScreen()
+	{
+		Play.Scene("MainScene");
+		string log = Play.Do("wait 0.02");
+		Assert.True(Play.Find("Logo").transform.position.y > 3.5f);
+		Assert.True(Play.Find("Start").transform.localScale.x > 2f);
+		log += Play.Do("wait 0.08");
+		Assert.True(Play.Get<AudioSource>("Main Camera").volume < 0.2f);
+		log += Play.Do("wait 1.5");
+		Assert.Equal(3f, Play.Find("Logo").transform.position.y, 1);
+		Assert.Equal(1f, Play.Find("Start").transform.localScale.x, 1);
+		Assert.Equal(1f, Play.Get<AudioSource>("Main Camera").volume);
+		Assert.True(Play.Get<AudioSource>("Main Camera").isPlaying);
+		Assert.Null(Play.Find("ScorePanel"));
+		Assert.Single(new[] { "NightTheme", "SeaTheme", "SnowTheme" }, t => Play.Find(t) != null);
+		Assert.NotNull(Play.Find("Line"));
+		Assert.Contains("[analytics] screen HomeScreen", log);
+		Assert.Contains("[analytics] screen PlayScene", log);
+		Assert.Same(GooglePlayGames.PlayGamesPlatform.Instance, Social.Active);
+		Assert.Equal("Auth Success", Play.Text("DebugText"));
+		Assert.Equal(0, QualitySettings.vSyncCount);
+		Assert.Equal(60, Application.targetFrameRate);
+	}
+
+	[Fact]
+	public void Job06_FirstStartOfASession()
+	{
+		string log = Play.Process("MainScene", "", false, "wait 0.1", "click Start", "wait 0.5", "show Hero1", "show Logo",
+			"press 300 300", "wait 0.1", "release", "wait 1.5", "show ScorePanel", "show TutorialText",
+			"press 300 300", "wait 0.02", "release", "wait 0.5", "show ScoreText", "show BtnLeft", "show BtnRight");
+		string beforeTap = log.Substring(0, log.IndexOf("> press 300 300\n> wait 0.02"));
+		Assert.DoesNotContain("Hero1 (", beforeTap);
+		Assert.DoesNotContain("Logo (", beforeTap);
+		Assert.DoesNotContain("ScorePanel (", beforeTap);
+		Assert.Contains("TutorialText (0.00, 0.00, 0.00) text=\"TAP TO CONTINUE\"", beforeTap);
+		Assert.Contains("ScoreText (0.00, 0.00, 0.00) text=\"0\"", log);
+		Assert.Contains("BtnLeft (", log);
+		Assert.Contains("BtnRight (", log);
+		Assert.Contains("[analytics] event game playCount playCount 1", log);
+		Assert.Contains("[chartboost] cache rewarded video", log);
+		Assert.Contains("[admob] load", log);
+		Assert.Contains("playcount=1", log.Substring(log.IndexOf("[prefs]")));
+	}
+
+	[Fact]
+	public void Job07_RunAndLevel()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		float x = Play.Hero1.x;
+		float offset = Play.Get<Renderer>("ScrollingBackground").material.mainTextureOffset.x;
+		Play.Do("wait 1");
+		Assert.Equal(x + 10f, Play.Hero1.x, 0);
+		Assert.Equal(Play.Hero1.x + 5f, Camera.main.transform.position.x, 1);
+		Assert.True(Play.Get<Renderer>("ScrollingBackground").material.mainTextureOffset.x > offset);
+		float groundEnd = Program.All().Where(g => g.name == "Line").Max(g => g.GetComponent<LineRenderer>().positions[1].x);
+		Assert.True(groundEnd >= Play.Hero1.x + 50f);
+		GameObject[] placed = Program.All().Where(g => g.name.StartsWith("otc") && g.activeInHierarchy).ToArray();
+		Assert.Equal(new[] { "otc27", "otc26", "otc27", "otc28" }, placed.Take(4).Select(g => g.name.Replace("(Clone)", "")));
+		Assert.Equal(new[] { 0f, 7f, 14f, 21f }, placed.Take(4).Select(g => g.transform.position.x - placed[0].transform.position.x));
+	}
+
+	[Fact]
+	public void Job08_JumpClearsAnObstacleAndOnlyFromTheGround()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		Play.Tap(300);
+		Play.Do("wait 0.2");
+		float vy = Play.Score.hero1.GetComponent<Rigidbody2D>().velocity.y;
+		Assert.True(Play.Hero1.y > 1.8f);
+		Play.Tap(300);
+		Assert.True(Play.Score.hero1.GetComponent<Rigidbody2D>().velocity.y < vy);
+		Play.Do("press 300 300");
+		int jumps = 0;
+		bool up = false;
+		for (int i = 0; i < 150; i++) {
+			Engine.StepOnce();
+			bool rising = Play.Score.hero1.GetComponent<Rigidbody2D>().velocity.y > 0;
+			if (rising && !up) { jumps++; }
+			up = rising;
+		}
+		Play.Do("release");
+		Assert.True(jumps >= 3);
+		GameObject first = Program.All().First(g => g.name == "otc27(Clone)");
+		Play.JumpOver(first.transform.position.x);
+		Assert.False(Play.Score.isGameOver);
+		Assert.True(Play.Score.score >= 1);
+	}
+
+	[Fact]
+	public void Job09_SwitchWorlds()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		HeroScript h1 = Play.Score.hero1.GetComponent<HeroScript>(), h2 = Play.Score.hero2.GetComponent<HeroScript>();
+		Play.Tap(300);
+		Play.Do("wait 0.1");
+		Play.Tap(1000);
+		Assert.True(h1.isVisible);
+		Play.Do("wait 1");
+		Play.Tap(1000);
+		Play.Do("wait 0.3");
+		Assert.True(h2.isVisible && !h1.isVisible);
+		Assert.Equal("Player", Play.Score.hero2.tag);
+		Assert.Same(Play.Score.hero2.transform, Camera.main.GetComponent<Camera2DFollow>().target);
+		Assert.Equal(-0.85f, Play.Score.hero2.transform.position.y, 1);
+		Play.Tap(1000);
+		Play.Do("wait 0.1");
+		Assert.True(Play.Score.hero2.transform.position.y < -1.5f);
+		Play.Do("wait 1");
+		Play.Tap(300);
+		Play.Do("wait 0.3");
+		Assert.True(h1.isVisible && !h2.isVisible);
+	}
+
+	[Fact]
+	public void Job10_PassingObstaclesScores()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		GameObject first = Program.All().First(g => g.name == "otc27(Clone)");
+		float speed = Play.Score.hero1.GetComponent<HeroScript>().maxSpeed;
+		Play.JumpOver(first.transform.position.x);
+		Assert.Equal(1, Play.Score.score);
+		Assert.Equal("1", Play.Text("ScoreText"));
+		Assert.Equal(speed + 2, Play.Score.hero1.GetComponent<HeroScript>().maxSpeed);
+		Assert.Equal(speed + 2, Play.Score.hero2.GetComponent<HeroScript>().maxSpeed);
+		float fov = Camera.main.fieldOfView;
+		Play.Do("wait 0.5");
+		Assert.Equal(fov, Camera.main.fieldOfView);
+		for (int i = 0; i < 4; i++) { Play.Score.IncreaseScore(); }
+		Play.Do("wait 0.5");
+		Assert.True(Camera.main.fieldOfView > fov);
+	}
+}

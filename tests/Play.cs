@@ -1,0 +1,97 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Plays the game as the host does: builds a scene with the host's own builders and types
+/// the player's commands. Tests in one process share the game's statics, like one long session.</summary>
+static class Play
+{
+	static bool registered;
+
+	/// <summary>Builds a scene over fresh saved data (or the given key=value lines), ads filling.</summary>
+	public static void Scene(string name, string prefs = "")
+	{
+		if (!registered) { Scenes.Register(); registered = true; }
+		string file = Path.GetTempFileName();
+		File.WriteAllText(file, prefs);
+		Environment.SetEnvironmentVariable("PLAYERPREFS", file);
+		Environment.SetEnvironmentVariable("ADS_NO_FILL", null);
+		Engine.SetMouse(false, 0, 0);
+		Engine.LoadScene(name);
+	}
+
+	/// <summary>Types the commands; returns what the game printed.</summary>
+	public static string Do(params string[] commands)
+	{
+		TextWriter old = Console.Out;
+		StringWriter w = new StringWriter();
+		Console.SetOut(w);
+		try { foreach (string c in commands) { Program.Command(c); } }
+		finally { Console.SetOut(old); }
+		return w.ToString();
+	}
+
+	public static string Tap(float x) { return Do("press " + x + " 300", "wait 0.02", "release"); }
+
+	/// <summary>Runs steps until the condition holds, at most the given seconds; true if it held.</summary>
+	public static bool Until(Func<bool> condition, float seconds = 20)
+	{
+		for (float t = 0; t < seconds; t += Engine.Step) {
+			if (condition()) { return true; }
+			Engine.StepOnce();
+		}
+		return condition();
+	}
+
+	public static GameObject Find(string name) { return Program.All().FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
+	public static T Get<T>(string name) where T : class { return Program.All().Where(g => g.name == name).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null); }
+	public static string Text(string name) { return Get<Text>(name).text; }
+	public static float Alpha(string name) { return Get<CanvasGroup>(name).alpha; }
+	public static ScoreScript Score { get { return ScoreScript.getInstance(); } }
+	public static Vector3 Hero1 { get { return Score.hero1.transform.position; } }
+
+	/// <summary>From the home screen to a running game: start, and tap through the tutorial when
+	/// this session shows it; returns once the hero has landed.</summary>
+	public static string StartRun()
+	{
+		string o = Do("wait 0.1", "click Start", "wait 0.1");
+		if (!Score.isGameStarted) { o += Do("wait 2.1") + Tap(300); }
+		Until(() => Score.hero1.GetComponent<HeroScript>().grounded, 5);
+		return o;
+	}
+
+	/// <summary>Taps jump as the running hero comes up to an obstacle at x.</summary>
+	public static void JumpOver(float x)
+	{
+		Assert.True(Until(() => Hero1.x >= x - 3.2f));
+		Tap(300);
+		Until(() => Hero1.x > x + 1.5f, 3);
+	}
+
+	/// <summary>Runs the host as its own process (a fresh session), typing the commands.</summary>
+	public static string Process(string scene, string prefs, bool noFill, params string[] commands)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		File.WriteAllText(Path.Combine(dir, "prefs.txt"), prefs);
+		ProcessStartInfo p = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" " + scene);
+		p.WorkingDirectory = dir;
+		p.RedirectStandardInput = true;
+		p.RedirectStandardOutput = true;
+		p.Environment["PLAYERPREFS"] = Path.Combine(dir, "prefs.txt");
+		if (noFill) { p.Environment["ADS_NO_FILL"] = "1"; } else { p.Environment.Remove("ADS_NO_FILL"); }
+		using (System.Diagnostics.Process host = System.Diagnostics.Process.Start(p)) {
+			host.StandardInput.Write(string.Join("\n", commands) + "\n");
+			host.StandardInput.Close();
+			string output = host.StandardOutput.ReadToEnd();
+			host.WaitForExit();
+			return output + "\n[prefs] " + File.ReadAllText(Path.Combine(dir, "prefs.txt")).Replace("\n", " ");
+		}
+	}
+}

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -199,5 +200,141 @@ public class JobTests
 		for (int i = 0; i < 4; i++) { Play.Score.IncreaseScore(); }
 		Play.Do("wait 0.5");
 		Assert.True(Camera.main.fieldOfView > fov);
+	}
+
+	static GameObject Place(GameObject prefab, float x, float y)
+	{
+		return prefab.Spawn(new Vector3(x, y, 0), Quaternion.identity);
+	}
+
+	static SpawnScript Spawner { get { return Play.Score.spawnGround.GetComponent<SpawnScript>(); } }
+
+	[Fact]
+	public void Job12_EnergyBoostMakesBothHeroesImmortalForEightSeconds()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		HeroScript h1 = Play.Score.hero1.GetComponent<HeroScript>(), h2 = Play.Score.hero2.GetComponent<HeroScript>();
+		float speed = h1.maxSpeed;
+		GameObject pickup = Place(Spawner.otc2, Play.Hero1.x + 3, 5);
+		Assert.True(Play.Until(() => h1.isImmortal, 2));
+		Play.Do("wait 0.1");
+		Assert.Equal(0, pickup.transform.childCount);
+		Assert.True(h2.isImmortal);
+		Assert.Equal(speed + 200, h1.maxSpeed);
+		Assert.Equal(speed + 200, h2.maxSpeed);
+		Play.Do("wait 4.9");
+		Assert.Equal(speed + 50, h1.maxSpeed);
+		Assert.True(Play.Score.score >= 2);
+		Assert.False(Play.Score.isGameOver);
+		Play.Do("wait 2.9");
+		Assert.True(h1.isImmortal);
+		Play.Do("wait 0.2");
+		Assert.False(h1.isImmortal || h2.isImmortal);
+	}
+
+	[Fact]
+	public void Job13_ToiletRunsOffAndTheHeroesCheer()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		Animator toilet = Play.Score.toilet.GetComponent<Animator>();
+		Assert.True(Play.Until(() => toilet.GetBool("walkup"), 3));
+		Assert.True(Play.Hero1.x > Play.Score.toilet.transform.position.x - 15.5f);
+		Assert.True(Play.Score.hero1.GetComponent<Animator>().GetBool("isGlad"));
+		Assert.True(Play.Score.hero2.GetComponent<Animator>().GetBool("isGlad"));
+		Play.Do("wait 0.3");
+		float x = Play.Score.toilet.transform.position.x;
+		Play.Do("wait 1");
+		Assert.Equal(x + 25, Play.Score.toilet.transform.position.x, 1);
+		Play.Do("wait 0.3");
+		Assert.False(Play.Score.hero1.GetComponent<Animator>().GetBool("isGlad"));
+		Play.Do("wait 3.7");
+		x = Play.Score.toilet.transform.position.x;
+		Play.Do("wait 0.2");
+		Assert.Equal(x, Play.Score.toilet.transform.position.x);
+		Assert.True(toilet.GetBool("idle"));
+	}
+
+	[Fact]
+	public void Job14_HittingAnObstacleEndsTheRun()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		Assert.True(Play.Until(() => Play.Score.isGameOver, 10));
+		Assert.Equal("hit", Play.Get<AudioSource>("Hero1").lastPlayed.name);
+		Assert.NotNull(Play.Find("CameraFlash(Clone)"));
+		Assert.False(Play.Get<AudioSource>("Main Camera").isPlaying);
+		Assert.NotNull(Camera.main.GetComponent<iTween>());
+		Play.Do("wait 0.1");
+		Assert.True(Play.Score.hero1.GetComponent<Rigidbody2D>().velocity.x < 0);
+		Play.Do("wait 0.85");
+		Assert.Null(Play.Find("GameOverCanvas"));
+		Play.Do("wait 0.1");
+		Assert.NotNull(Play.Find("GameOverCanvas"));
+		Assert.Null(Play.Find("videoPopup(Clone)"));
+	}
+
+	/// <summary>Jumps the first obstacle, then dies at the next one in hero1's world; returns where.</summary>
+	static float ScoreThenDie()
+	{
+		Assert.True(Play.Until(() => Play.Find("otc27(Clone)") != null, 5));
+		float first = Program.All().Where(g => g.name == "otc27(Clone)" && g.activeInHierarchy).Min(g => g.transform.position.x);
+		Play.JumpOver(first);
+		Assert.True(Play.Until(() => Play.Score.isGameOver, 10));
+		return Utils.getXHero();
+	}
+
+	[Fact]
+	public void Job15_ReviveByVideo()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		float died = ScoreThenDie();
+		int score = Play.Score.score;
+		Assert.True(score >= 1);
+		Play.Do("wait 1.1");
+		Assert.NotNull(Play.Find("videoPopup(Clone)"));
+		string log = Play.Do("click Watch", "wait 1.05");
+		Assert.Contains("[chartboost] show rewarded video", log);
+		Assert.Contains("didCompleteRewardedVideo", log);
+		Play.Do("wait 1");
+		Assert.Null(Play.Find("videoPopup(Clone)"));
+		Play.Do("wait 1");
+		Assert.True(Camera.main.transform.position.x < died);
+		Play.Do("wait 1.1");
+		Assert.Equal(died - 25, Play.Hero1.x, 1);
+		Play.Do("wait 0.5");
+		Assert.False(Play.Score.isGameOver);
+		Assert.DoesNotContain(Program.All(), g => g.name.StartsWith("otc") && g.activeInHierarchy && g.transform.position.x <= died);
+		Assert.Equal(score, Play.Score.score);
+		Assert.True(Play.Until(() => Play.Hero1.x > died + 2, 5));
+		Assert.True(Play.Until(() => Play.Score.isGameOver, 20));
+		Play.Do("wait 1.1");
+		Assert.NotNull(Play.Find("GameOverCanvas"));
+		Assert.Null(Play.Find("videoPopup(Clone)"));
+	}
+
+	[Fact]
+	public void Job16_ReviveWithoutAVideoShowsTheInterstitial()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		ScoreThenDie();
+		Play.Do("wait 1.1", "click Watch", "wait 6");
+		Assert.True(Play.Until(() => Play.Find("GameOverCanvas") != null, 30));
+		Environment.SetEnvironmentVariable("ADS_NO_FILL", "1");
+		string log = Play.Do("click TryAgain", "wait 2");
+		Assert.Contains("no fill", log);
+		Assert.True(Play.Score.isGameStarted);
+		float died = ScoreThenDie();
+		Play.Do("wait 1.1");
+		log = Play.Do("click Watch", "wait 0.5");
+		Assert.Contains("[admob] show", log);
+		Assert.Contains("showAdmobWhenVideoFailedToLoad", log);
+		Assert.True(Play.Score.isGameOver);
+		Play.Do("wait 4");
+		Assert.False(Play.Score.isGameOver);
+		Assert.Equal(died - 25, Play.Hero1.x, 0);
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,7 +24,23 @@ static class Play
 		Environment.SetEnvironmentVariable("PLAYERPREFS", file);
 		Environment.SetEnvironmentVariable("ADS_NO_FILL", null);
 		Engine.SetMouse(false, 0, 0);
+		FreshSession();
 		Engine.LoadScene(name);
+	}
+
+	/// <summary>Each test is a new start of the program: the session state the game and the ad and
+	/// sign-in services keep in statics goes back to its first values.</summary>
+	static void FreshSession()
+	{
+		Type[] kept = { typeof(ScoreScript), typeof(AdmobLorsaVik), typeof(ChartboostLorsaVik), typeof(SpawnScript),
+			typeof(ChartboostSDK.Chartboost), typeof(GooglePlayGames.PlayGamesPlatform) };
+		foreach (Type t in kept) {
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+				if (f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType)) { continue; }
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			}
+		}
+		typeof(ScoreScript).GetField("firstTimeOfSession", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
 	}
 
 	/// <summary>Types the commands; returns what the game printed.</summary>

@@ -337,4 +337,182 @@ public class JobTests
 		Assert.False(Play.Score.isGameOver);
 		Assert.Equal(died - 25, Play.Hero1.x, 0);
 	}
+
+	[Fact]
+	public void Job17_GameOverScreenCountsUpAndKeepsTheBest()
+	{
+		Play.Scene("MainScene", "highscore=1");
+		Play.StartRun();
+		ScoreThenDie();
+		int score = Play.Score.score;
+		Assert.True(score >= 2);
+		string log = Play.Do("wait 1.1", "click No", "wait 0.25");
+		Assert.InRange(int.Parse(Play.Text("GameOverScore")), 0, score - 1);
+		Assert.Equal("1", Play.Text("BestScore"));
+		log += Play.Do("wait 0.5");
+		Assert.Equal(score.ToString(), Play.Text("GameOverScore"));
+		Assert.Equal(score.ToString(), Play.Text("BestScore"));
+		Assert.Contains("[analytics] event game newhighscore newhighscore " + score, log);
+		Assert.Contains("[playgames] report score " + score, log);
+		Assert.NotNull(Play.Find("Light1"));
+		Assert.NotNull(Play.Find("Party1"));
+		Play.Do("wait 0.5");
+		Assert.True(Play.Get<ParticleSystem>("PartyParticle").isPlaying);
+		string prefs = File.ReadAllText(Environment.GetEnvironmentVariable("PLAYERPREFS"));
+		Assert.Contains("highscore=" + score, prefs);
+		Assert.Contains("previousScore=" + score, prefs);
+
+		Play.Scene("MainScene", "highscore=" + score);
+		Play.StartRun();
+		ScoreThenDie();
+		Assert.Equal(score, Play.Score.score);
+		log = Play.Do("wait 1.1", "click No", "wait 1");
+		Assert.DoesNotContain("newhighscore", log);
+		Assert.Null(Play.Find("Light1"));
+	}
+
+	[Fact]
+	public void Job18_InterstitialShowsAtEveryThirdGameOver()
+	{
+		string log = Play.Process("MainScene", "", false, "wait 0.1", "click Start", "wait 2.2", "press 300 300", "wait 0.02", "release",
+			"wait 9", "click TryAgain", "wait 10", "click TryAgain", "wait 10");
+		string[] games = log.Split(new[] { "[analytics] screen GameOver" }, StringSplitOptions.None);
+		Assert.Equal(4, games.Length);
+		Assert.DoesNotContain("[admob] show", games[1]);
+		Assert.DoesNotContain("[admob] show", games[2]);
+		Assert.Contains("[admob] show", games[3]);
+		Assert.Contains("Monetise showAdmob showAdmob", games[3]);
+	}
+
+	[Fact]
+	public void Job19_TryAgainStartsTheNextRunWithoutTheTutorial()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		string theme = new[] { "NightTheme", "SeaTheme", "SnowTheme" }.First(t => Play.Find(t) != null);
+		ScoreThenDie();
+		Play.Do("wait 1.1", "click No", "wait 1", "click TryAgain", "wait 0.3");
+		Assert.True(Play.Alpha("BackgroundFade") > 0.4f);
+		Play.Do("wait 0.5");
+		Assert.Null(Play.Find("GameOverCanvas"));
+		Assert.Equal(new Vector3(30.93f, 9.06f, -1), Play.Hero1);
+		Assert.Equal(new Vector3(57.09f, 0.16f, 0), Play.Score.toilet.transform.position);
+		Assert.Equal(36.44f, Camera.main.transform.position.x, 2);
+		Assert.Null(Play.Find(theme));
+		Assert.False(Play.Score.isGameStarted);
+		Play.Do("wait 1");
+		Assert.True(Play.Score.isGameStarted);
+		Assert.Null(Play.Find("TutorialText"));
+		Assert.Equal("0", Play.Text("ScoreText"));
+		Assert.True(Play.Until(() => Play.Find("otc27(Clone)") != null, 5));
+		ScoreThenDie();
+		Play.Do("wait 1.1");
+		Assert.NotNull(Play.Find("videoPopup(Clone)"));
+	}
+
+	[Fact]
+	public void Job20_VolumeButtonsSwap()
+	{
+		Play.Scene("MainScene");
+		Play.Do("wait 0.1", "click VolumeOff");
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.Null(Play.Find("VolumeOff"));
+		Assert.NotNull(Play.Find("VolumeOn"));
+		Play.Do("click VolumeOn");
+		Assert.Equal(1f, AudioListener.volume);
+		Assert.NotNull(Play.Find("VolumeOff"));
+		Assert.Null(Play.Find("VolumeOn"));
+	}
+
+	[Fact]
+	public void Job21to23_ShareRateOurAppsAndLeaderboard()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		ScoreThenDie();
+		int score = Play.Score.score;
+		File.Delete("Pongoss.png");
+		string log = Play.Do("wait 1.1", "click No", "wait 1", "click Share", "wait 0.1", "click Rate", "click OurApps", "click Leaderboard");
+		Assert.Contains("[analytics] event social share share " + score, log);
+		Assert.Contains("I got " + score + " score. Beat me now!", log);
+		byte[] png = File.ReadAllBytes("Pongoss.png");
+		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
+		Assert.Contains("[analytics] event Social RateApp RateApp 0", log);
+		Assert.Contains("[url] market://details?id=com.example.app.pongoss", log);
+		Assert.Contains("[analytics] event Social OurApps OurApps 0", log);
+		Assert.Contains("[url] http://games.example/ourstores", log);
+		Assert.Contains("[playgames] leaderboard YOUR_SHOW_LEADERBOARD_ID: YOUR_SUBMIT_LEADERBOARD_ID=" + score, log);
+	}
+
+	[Fact]
+	public void Job24_BackgroundLife()
+	{
+		for (int i = 0; i < 20 && (i == 0 || Play.Find("SnowTheme") == null); i++) { Play.Scene("MainScene"); Play.Do("wait 0.1"); }
+		Assert.NotNull(Play.Find("SnowTheme"));
+		Vector3 star = Play.Find("Star0").transform.localScale;
+		Assert.InRange(Play.Find("BgObject0").transform.localScale.x, 1, 2);
+		Assert.InRange(Play.Find("BgObject2").transform.localScale.x, 3, 4);
+		float fish = Play.Find("Fish").transform.position.x;
+		Play.Do("wait 0.2");
+		Assert.NotEqual(star, Play.Find("Star0").transform.localScale);
+		Assert.Equal(fish - 0.5f, Play.Find("Fish").transform.position.x, 2);
+		Play.StartRun();
+		GameObject flake = Program.All().First(g => g.name == "Snow(Clone)" && g.activeInHierarchy);
+		float y = flake.transform.position.y;
+		Play.Do("wait 0.5");
+		Assert.True(flake.transform.position.y < y);
+		Assert.True(Play.Until(() => Program.All().Any(g => g.name == "Snow(Clone)" && g.activeInHierarchy && g.transform.position.y > 13.9f), 10));
+		ScoreThenDie();
+		Play.Do("wait 1.1", "click No", "wait 1");
+		Assert.DoesNotContain(Program.All(), g => g.name == "Snow(Clone)" && g.activeInHierarchy);
+		float z = Play.Find("Light1").transform.localRotation.eulerAngles.z;
+		Play.Do("wait 0.2");
+		Assert.NotEqual(z, Play.Find("Light1").transform.localRotation.eulerAngles.z);
+	}
+
+	[Fact]
+	public void Job25_DrawALine()
+	{
+		Play.Scene("DrawScene");
+		Play.Do("wait 0.1", "press 640 360", "wait 0.1", "press 1000 600", "wait 0.1", "release", "wait 0.1");
+		LineRenderer line = Play.Get<LineRenderer>("Line");
+		Assert.Equal(new Vector3(0, 0, 0), line.positions[0]);
+		Assert.Equal(new Vector3(5, 10f / 3, 0), line.positions[1]);
+		GameObject box = line.transform.GetChild(0).gameObject;
+		Assert.Equal(new Vector3(2.5f, 5f / 3, 0), box.transform.position);
+		Assert.Equal(Vector3.Distance(line.positions[0], line.positions[1]), box.GetComponent<BoxCollider2D>().size.x, 3);
+		Assert.Equal(0.1f, box.GetComponent<BoxCollider2D>().size.y);
+		Assert.Equal(33.69f, box.transform.localRotation.eulerAngles.z, 2);
+	}
+
+	[Fact]
+	public void Job26_PublicHelpers()
+	{
+		Assert.Equal(307, Utils.ParseFast("307"));
+		Play.Scene("MainScene");
+		Play.Do("wait 0.1");
+		Spawner.firstPosXOfLatestLevel = new System.Collections.Generic.List<float> { 10, 40, 70 };
+		Assert.Equal(40, Spawner.getLevelThatHeroDie(50));
+		Assert.Equal(10, Spawner.getLevelThatHeroDie(40));
+		Assert.Equal(0, Spawner.getLevelThatHeroDie(80));
+		Play.StartRun();
+		HeroScript hero = Play.Score.hero1.GetComponent<HeroScript>();
+		Assert.Equal(0.5f, hero.distanceToGround(), 2);
+		Play.Score.hero1.transform.position = new Vector3(Play.Hero1.x, 3, -1);
+		Assert.Equal(2.65f, hero.distanceToGround(), 2);
+		Play.Score.hero1.transform.position = new Vector3(Play.Hero1.x, -3, -1);
+		Assert.Equal(2.65f, hero.distanceToGround(), 2);
+	}
+
+	[Fact]
+	public void Job27_FrameRateSettings()
+	{
+		Play.Scene("MainScene");
+		Play.Do("wait 0.1");
+		Assert.Equal(0, QualitySettings.vSyncCount);
+		Assert.Equal(60, Application.targetFrameRate);
+		Play.Get<iosSettingsScript>("Settings").targetFPS = 30;
+		Play.Do("wait 0.02");
+		Assert.Equal(30, Application.targetFrameRate);
+	}
 }

@@ -46,10 +46,16 @@ static class Play
 	/// <summary>Types the commands; returns what the game printed.</summary>
 	public static string Do(params string[] commands)
 	{
+		return Printed(() => { foreach (string c in commands) { Program.Command(c); } });
+	}
+
+	/// <summary>What the game printed while the action ran.</summary>
+	public static string Printed(Action action)
+	{
 		TextWriter old = Console.Out;
 		StringWriter w = new StringWriter();
 		Console.SetOut(w);
-		try { foreach (string c in commands) { Program.Command(c); } }
+		try { action(); }
 		finally { Console.SetOut(old); }
 		return w.ToString();
 	}

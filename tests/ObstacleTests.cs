@@ -65,7 +65,7 @@ public class ObstacleTests
 		Assert.Equal(2.5f, middle.position.y, 0.05f);
 		// Rotating block keeps turning, 150 degrees a second.
 		Assert.True(spins.Count > 100 && spins.Zip(spins.Skip(1), (p, q) => p != q).All(turned => turned));
-		Assert.Equal(3f, spins[spins.Count - 1] - spins[spins.Count - 2], 0.05f);
+		Assert.Equal(3f, (spins[spins.Count - 1] - spins[spins.Count - 2] + 360) % 360, 0.05f);
 		// Patrol goes out 3 along x and comes back.
 		int peak = patrolXs.IndexOf(patrolXs.Max());
 		Assert.Equal(home + 3, patrolXs[peak], 0.05f);

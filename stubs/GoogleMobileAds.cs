@@ -10,17 +10,8 @@ namespace GoogleMobileAds.Api {
 		}
 	}
 
+	/// <summary>Named only by src's banner interface; no banner is shown here.</summary>
 	public class AdSize {
-		public static readonly AdSize Banner = new AdSize(320, 50);
-		public static readonly AdSize SmartBanner = new AdSize(-1, -2);
-
-		public int Width;
-		public int Height;
-
-		public AdSize(int width, int height) {
-			Width = width;
-			Height = height;
-		}
 	}
 
 	public class AdFailedToLoadEventArgs : EventArgs {

@@ -94,7 +94,7 @@ public class RuleTests
 		List<GameObject> placed = (List<GameObject>)Field(spawner, "listObs");
 		MethodInfo add = typeof(SpawnScript).GetMethod("addObtacle", BindingFlags.Instance | BindingFlags.NonPublic);
 		List<string> patterns = new List<string>();
-		for (int i = 0; i < 40; i++) {
+		for (int i = 0; i < 320; i++) {
 			int before = placed.Count;
 			add.Invoke(spawner, null);
 			patterns.Add(string.Join(",", placed.Skip(before).Select(g => g.name.Replace("(Clone)", "").Replace("otc", ""))));
@@ -107,7 +107,7 @@ public class RuleTests
 			at += levels.Count;
 		}
 		List<string> mixed = new[] { "level3", "level2a", "level4", "level5", "level6" }.SelectMany(b => Levels(spawner, b)).ToList();
-		Assert.All(patterns.Skip(at), p => Assert.Contains(p, mixed));
+		Assert.Equal(mixed.Distinct().OrderBy(l => l), patterns.Skip(at).Distinct().OrderBy(l => l));
 		Assert.True(spawner.firstPosXOfLatestLevel.Zip(spawner.firstPosXOfLatestLevel.Skip(1), (a, b) => b > a).All(up => up));
 	}
 }

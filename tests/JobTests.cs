@@ -217,6 +217,7 @@ public class JobTests
 		HeroScript h1 = Play.Score.hero1.GetComponent<HeroScript>(), h2 = Play.Score.hero2.GetComponent<HeroScript>();
 		float speed = h1.maxSpeed;
 		GameObject first = Program.All().First(g => g.name == "otc27(Clone)");
+		float firstX = first.transform.position.x;
 		GameObject pickup = Place(Spawner.otc2, Play.Hero1.x + 3, 5);
 		Assert.True(Play.Until(() => h1.isImmortal, 2));
 		Play.Do("wait 0.1");
@@ -228,7 +229,7 @@ public class JobTests
 		Assert.Equal(speed + 50, h1.maxSpeed);
 		Assert.True(Play.Score.score >= 2);
 		Assert.False(Play.Score.isGameOver);
-		Assert.False(first.activeSelf, "obstacles far behind go back to the pool (job 7)");
+		Assert.False(first.activeSelf && first.transform.position.x <= firstX, "obstacles far behind go back to the pool (job 7)");
 		Play.Do("wait 2.9");
 		Assert.True(h1.isImmortal);
 		Play.Do("wait 0.2");

@@ -136,12 +136,11 @@ namespace UnityEngine
 					}
 				}
 			}
-			Contacts();
+			Contacts(cols);
 		}
 
-		static void Contacts()
+		static void Contacts(List<Collider2D> cols)
 		{
-			List<Collider2D> cols = Colliders();
 			Dictionary<Tuple<Collider2D, Collider2D>, bool> now = new Dictionary<Tuple<Collider2D, Collider2D>, bool>();
 			foreach (Collider2D a in cols.Where(c => c.body != null)) {
 				foreach (Collider2D b in cols) {

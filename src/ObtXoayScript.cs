@@ -25,10 +25,11 @@ public class ObtXoayScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reset on reuse. The startDegree offset from Start is applied only the first time.
+	/// Reset on reuse: rotation and the scored flag. The startDegree offset from Start is applied only the first time.
 	/// </summary>
 	void OnEnable(){
 		transform.localRotation=Quaternion.identity;
+		hasPassed = false;
 	}
 	
 	void FixedUpdate(){

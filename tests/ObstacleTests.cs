@@ -73,6 +73,19 @@ public class ObstacleTests
 	}
 
 	[Fact]
+	public void RotatingObstacleScoresAgainWhenReused()
+	{
+		Run();
+		int score = Play.Score.score;
+		GameObject spin = Put(Spawner.otc5, 8);
+		Assert.True(Play.Until(() => Play.Score.score == score + 1, 2));
+		spin.Recycle();
+		Assert.Same(spin, Put(Spawner.otc5, 8));
+		Assert.True(Play.Until(() => Play.Score.score == score + 2, 2));
+		Assert.False(Play.Score.isGameOver);
+	}
+
+	[Fact]
 	public void SoundCarrotAndOneWayPlatformReactToTheHero()
 	{
 		Run();

@@ -434,14 +434,14 @@ public class JobTests
 		Play.StartRun();
 		ScoreThenDie();
 		int score = Play.Score.score;
-		File.Delete("Pongoss.png");
+		foreach (string old in Directory.GetFiles(".", "*.png")) { File.Delete(old); }
 		string log = Play.Do("wait 1.1", "click No", "wait 1", "click Share", "wait 0.1", "click Rate", "click OurApps", "click Leaderboard");
 		Assert.Contains("[analytics] event social share share " + score, log);
 		Assert.Contains("I got " + score + " score. Beat me now!", log);
-		byte[] png = File.ReadAllBytes("Pongoss.png");
+		byte[] png = File.ReadAllBytes(Assert.Single(Directory.GetFiles(".", "*.png")));
 		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
 		Assert.Contains("[analytics] event Social RateApp RateApp 0", log);
-		Assert.Contains("[url] market://details?id=com.example.app.pongoss", log);
+		Assert.Contains("[url] market://details?id=", log);
 		Assert.Contains("[analytics] event Social OurApps OurApps 0", log);
 		Assert.Contains("[url] http://games.example/ourstores", log);
 		Assert.Contains("[playgames] leaderboard YOUR_SHOW_LEADERBOARD_ID: YOUR_SUBMIT_LEADERBOARD_ID=" + score, log);

@@ -1,4 +1,5 @@
-// Stand-in for the Google Mobile Ads (AdMob) SDK: interstitials that fill at once (or never, under ADS_NO_FILL) and close after one second.
+// Stand-in for the Google Mobile Ads (AdMob) SDK: interstitials that fill at once (or never, under ADS_NO_FILL
+// other than "video", which leaves only the rewarded video without fill) and close after one second.
 using System;
 
 namespace GoogleMobileAds.Api {
@@ -40,7 +41,8 @@ namespace GoogleMobileAds.Api {
 			if (destroyed) {
 				return;
 			}
-			if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("ADS_NO_FILL"))) {
+			string noFill = Environment.GetEnvironmentVariable("ADS_NO_FILL");
+			if (!string.IsNullOrEmpty(noFill) && noFill != "video") {
 				Console.WriteLine("[admob] load " + unitId + ": no fill");
 				if (AdFailedToLoad != null) {
 					AdFailedToLoadEventArgs args = new AdFailedToLoadEventArgs();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -93,7 +94,7 @@ public class JobTests
 	[Fact]
 	public void Job06_FirstStartOfASession()
 	{
-		string log = Play.Process("MainScene", "", false, "wait 0.1", "click Start", "wait 0.5", "show Hero1", "show Logo",
+		string log = Play.Process("MainScene", "", null, "wait 0.1", "click Start", "wait 0.5", "show Hero1", "show Logo",
 			"press 300 300", "wait 0.1", "release", "wait 1.5", "show ScorePanel", "show TutorialText",
 			"press 300 300", "wait 0.02", "release", "wait 0.5", "show ScoreText", "show BtnLeft", "show BtnRight");
 		string beforeTap = log.Substring(0, log.IndexOf("> press 300 300\n> wait 0.02"));
@@ -321,24 +322,23 @@ public class JobTests
 	[Fact]
 	public void Job16_ReviveWithoutAVideoShowsTheInterstitial()
 	{
-		Play.Scene("MainScene");
-		Play.StartRun();
-		ScoreThenDie();
-		Play.Do("wait 1.1", "click Watch", "wait 6");
-		Assert.True(Play.Until(() => Play.Find("GameOverCanvas") != null, 30));
-		Environment.SetEnvironmentVariable("ADS_NO_FILL", "1");
-		string log = Play.Do("click TryAgain", "wait 2");
-		Assert.Contains("no fill", log);
-		Assert.True(Play.Score.isGameStarted);
-		float died = ScoreThenDie();
-		Play.Do("wait 1.1");
-		log = Play.Do("click Watch", "wait 0.5");
-		Assert.Contains("[admob] show", log);
-		Assert.Contains("showAdmobWhenVideoFailedToLoad", log);
-		Assert.True(Play.Score.isGameOver);
-		Play.Do("wait 4");
-		Assert.False(Play.Score.isGameOver);
-		Assert.Equal(died - 25, Play.Hero1.x, 0);
+		string[] death = Enumerable.Repeat(new[] { "wait 0.02", "show Hero1" }, 30).SelectMany(c => c).ToArray();
+		string log = Play.Process("MainScene", "", "video", new[] { "wait 0.5", "click Start", "wait 2.1", "press 300 300", "wait 0.02",
+			"release", "wait 5.6", "press 300 300", "wait 0.02", "release", "wait 1.3" }.Concat(death)
+			.Concat(new[] { "wait 1", "click Watch", "wait 4.4", "show Hero1", "wait 1", "show Hero1" }).ToArray());
+		Assert.Contains("[chartboost] cache rewarded video at Game Screen: no fill", log);
+		Assert.Contains("[admob] load YOUR_ADMOB_INTERSTITIAL_UNIT_ID: loaded", log);
+		string[] watched = log.Split(new[] { "> click Watch\n" }, StringSplitOptions.None);
+		Assert.StartsWith("[analytics] event game watchVideo", watched[1]);
+		Assert.Contains("[admob] show", watched[1]);
+		Assert.Contains("showAdmobWhenVideoFailedToLoad", watched[1]);
+		Assert.Contains("[admob] closed", watched[1]);
+		float died = float.Parse(Regex.Match(watched[0], @"Hero1 \(([\d.]+), [\d.]+, -1.00\)[^\n]* sound=hit").Groups[1].Value);
+		MatchCollection back = Regex.Matches(watched[1], @"Hero1 \(([\d.]+), ([\d.]+),");
+		Assert.Equal(died - 25, float.Parse(back[0].Groups[1].Value), 1);
+		Assert.Equal("5.00", back[0].Groups[2].Value);
+		Assert.True(float.Parse(back[1].Groups[1].Value) > died - 25 + 3);
+		Assert.Equal("0.85", back[1].Groups[2].Value);
 	}
 
 	[Fact]
@@ -377,7 +377,7 @@ public class JobTests
 	[Fact]
 	public void Job18_InterstitialShowsAtEveryThirdGameOver()
 	{
-		string log = Play.Process("MainScene", "", false, "wait 0.1", "click Start", "wait 2.2", "press 300 300", "wait 0.02", "release",
+		string log = Play.Process("MainScene", "", null, "wait 0.1", "click Start", "wait 2.2", "press 300 300", "wait 0.02", "release",
 			"wait 9", "click TryAgain", "wait 10", "click TryAgain", "wait 10");
 		string[] games = log.Split(new[] { "[analytics] screen GameOver" }, StringSplitOptions.None);
 		Assert.Equal(4, games.Length);

@@ -97,8 +97,9 @@ static class Play
 		Until(() => Hero1.x > x + 1.5f, 3);
 	}
 
-	/// <summary>Runs the host as its own process (a fresh session), typing the commands.</summary>
-	public static string Process(string scene, string prefs, bool noFill, params string[] commands)
+	/// <summary>Runs the host as its own process (a fresh session), typing the commands; noFill is
+	/// the ADS_NO_FILL setting (null: every ad fills).</summary>
+	public static string Process(string scene, string prefs, string noFill, params string[] commands)
 	{
 		string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
@@ -108,7 +109,7 @@ static class Play
 		p.RedirectStandardInput = true;
 		p.RedirectStandardOutput = true;
 		p.Environment["PLAYERPREFS"] = Path.Combine(dir, "prefs.txt");
-		if (noFill) { p.Environment["ADS_NO_FILL"] = "1"; } else { p.Environment.Remove("ADS_NO_FILL"); }
+		if (noFill != null) { p.Environment["ADS_NO_FILL"] = noFill; } else { p.Environment.Remove("ADS_NO_FILL"); }
 		using (System.Diagnostics.Process host = System.Diagnostics.Process.Start(p)) {
 			host.StandardInput.Write(string.Join("\n", commands) + "\n");
 			host.StandardInput.Close();

@@ -337,6 +337,7 @@ public class ScoreScript: MonoBehaviour
 	void cameraMoveComplete(){
 
 		hero1.SetActive (true);
+		hero1.GetComponent<HeroScript> ().isVisible = true;
 		Camera.main.GetComponent<Camera2DFollow> ().setTarget (hero1.transform);
 		hero1.transform.localRotation = Quaternion.identity;
 		hero1.GetComponent<Animator> ().SetBool ("isDie", false);

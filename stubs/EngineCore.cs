@@ -88,6 +88,8 @@ namespace UnityEngine
 		{
 			if (activeFlag == value) { return; }
 			activeFlag = value;
+			// A body whose object becomes active again starts awake.
+			if (value && GetComponent<Rigidbody2D>() != null) { GetComponent<Rigidbody2D>().WakeUp(); }
 			Engine.Refresh(this);
 		}
 

@@ -32,7 +32,8 @@ namespace UnityEngine
 		internal bool sleeping;
 		public void AddForce(Vector2 force)
 		{
-			if (!isKinematic) { velocity += force / mass * Engine.Step; }
+			// Adding a force wakes the body.
+			if (!isKinematic) { velocity += force / mass * Engine.Step; sleeping = false; }
 		}
 		public void Sleep() { sleeping = true; }
 		public void WakeUp() { sleeping = false; }

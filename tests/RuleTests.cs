@@ -68,6 +68,38 @@ public class RuleTests
 		Assert.Null(Play.Find("Hero1"));
 	}
 
+	/// <summary>Jumps the first obstacle, switches to hero2 and lets it die at the next one in its world.</summary>
+	static float DieAsHero2()
+	{
+		Play.Scene("MainScene");
+		Play.StartRun();
+		Assert.True(Play.Until(() => Play.Find("otc27(Clone)") != null, 5));
+		Play.JumpOver(Program.All().Where(g => g.name == "otc27(Clone)" && g.activeInHierarchy).Min(g => g.transform.position.x));
+		Assert.True(Play.Until(() => Play.Score.hero1.GetComponent<HeroScript>().grounded, 2));
+		Play.Tap(1000);
+		Assert.True(Play.Until(() => Play.Score.isGameOver, 5));
+		Assert.True(Play.Score.hero2.GetComponent<HeroScript>().isVisible);
+		return Utils.getXHero();
+	}
+
+	[Fact]
+	public void ReviveAndTryAgainResumeAfterADeathInHero2sWorld()
+	{
+		float died = DieAsHero2();
+		Play.Do("wait 1.1", "click Watch");
+		Assert.True(Play.Until(() => !Play.Score.hero1.activeSelf, 4));
+		Assert.True(Play.Until(() => Play.Score.hero1.activeSelf, 3));
+		Play.Do("wait 0.3");
+		Assert.Equal(died - 25, Play.Hero1.x, 1);
+		Assert.True(Play.Until(() => Play.Hero1.x > died - 22, 3));
+		Assert.False(Play.Score.isGameOver);
+
+		DieAsHero2();
+		Play.Do("wait 1.1", "click No", "wait 1", "click TryAgain", "wait 0.8");
+		float x = Play.Hero1.x;
+		Assert.True(Play.Until(() => Play.Hero1.x > x + 5, 3));
+	}
+
 	static int Count(string s, string part) { return s.Split(new[] { part }, StringSplitOptions.None).Length - 1; }
 
 	static object Field(object o, string name)

@@ -43,6 +43,7 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
+		public Vector2 offset;
 		internal virtual Vector2 Size { get { return new Vector2(1, 1); } }
 		internal Rigidbody2D body
 		{
@@ -64,7 +65,7 @@ namespace UnityEngine
 				return r == null || !r.sleeping;
 			}
 		}
-		internal Vector2 Center { get { return transform.position; } }
+		internal Vector2 Center { get { return (Vector2)transform.position + offset; } }
 		internal Vector2 Half
 		{
 			get

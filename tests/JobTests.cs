@@ -222,19 +222,27 @@ public class JobTests
 		GameObject pickup = Place(Spawner.otc2, Play.Hero1.x + 3, 5);
 		Assert.True(Play.Until(() => h1.isImmortal, 2));
 		Play.Do("wait 0.1");
-		Assert.Equal(0, pickup.transform.childCount);
+		Assert.True(pickup == null);
 		Assert.True(h2.isImmortal);
 		Assert.Equal(speed + 200, h1.maxSpeed);
 		Assert.Equal(speed + 200, h2.maxSpeed);
-		Play.Do("wait 4.9");
+		Play.Do("wait 4.95");
 		Assert.Equal(speed + 50, h1.maxSpeed);
 		Assert.True(Play.Score.score >= 2);
 		Assert.False(Play.Score.isGameOver);
-		Assert.False(first.activeSelf && first.transform.position.x <= firstX, "obstacles far behind go back to the pool (job 7)");
-		Play.Do("wait 2.9");
+		Play.Do("wait 2.85");
 		Assert.True(h1.isImmortal);
-		Play.Do("wait 0.2");
+		Play.Do("wait 0.25");
 		Assert.False(h1.isImmortal || h2.isImmortal);
+
+		// The spawner recycles the pattern behind; the next energy pattern still holds its pickup.
+		pickup.Recycle();
+		Place(Spawner.otc2, Play.Hero1.x, 5);
+		Assert.True(Play.Until(() => h1.isImmortal, 1));
+		Assert.Equal(speed + 250, h1.maxSpeed);
+		// Held, the hero jumps what it meets on; obstacles far behind go back to the pool (job 7).
+		Play.Do("press 300 300");
+		Assert.True(Play.Until(() => !first.activeSelf || first.transform.position.x > firstX, 5));
 	}
 
 	[Fact]

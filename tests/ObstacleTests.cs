@@ -163,24 +163,28 @@ public class ObstacleTests
 	}
 
 	[Fact]
-	public void MushroomFallsGrowsAndEndsTheRunOnTouch()
+	public void MushroomStandsGrowsLandsOnTheGroundAndEndsTheRunOnTouch()
 	{
 		Run();
-		GameObject root = Put(Spawner.otc8, 25);
+		// Patterns put it on the ground (y 0), where it lands, or higher, where it stands.
+		GameObject root = Spawner.otc8.Spawn(new Vector3(Play.Hero1.x + 25, 0.35f, 0), Quaternion.identity);
+		GameObject grounded = Put(Spawner.otc8, 40);
 		Transform m = Part(root);
 		Play.Do("wait 0.1");
-		Assert.True(m.position.y > 2);
+		Assert.True(Anim(grounded).GetBool("beginFalse") && Anim(grounded).GetBool("idle"));
+		Assert.Equal(0.85f, Part(grounded).position.y, 0.01f);
+		Assert.Equal(1.2f, m.position.y, 0.01f);
 		Assert.False(Anim(root).GetBool("beginFalse"));
-		Assert.True(Play.Until(() => Anim(root).GetBool("beginFalse"), 2));
-		Assert.InRange(m.position.y, 0.6f, 1.1f);
 
 		Assert.False(Anim(root).GetBool("grow"));
 		Assert.True(Play.Until(() => Anim(root).GetBool("grow"), 2));
 		Assert.InRange(root.transform.position.x - Play.Hero1.x, 13.5f, 14f);
-		Assert.False(Play.Score.isGameOver);
+		Assert.Equal("grow", m.GetComponent<AudioSource>().lastPlayed.name);
+		Assert.Equal(1.2f, m.position.y, 0.01f);
 
 		// ObtacleSimpleScript, the only run-ending script on it, ends the run when hero1 runs in.
 		Assert.True(Play.Until(() => Play.Score.isGameOver, 2));
 		Assert.InRange(m.position.x - Play.Hero1.x, 0.9f, 1.3f);
+		Assert.False(Anim(root).GetBool("beginFalse"));
 	}
 }

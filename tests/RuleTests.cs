@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The rules the jobs rest on: revive eligibility, the video cache guard and its AdMob
-/// fallback, and the spawner's block order.</summary>
+/// fallback, revive and try again after a death in hero2's world, and the spawner's block order.</summary>
 public class RuleTests
 {
 	[Theory]

@@ -89,7 +89,8 @@ namespace UnityEngine
 			if (activeFlag == value) { return; }
 			activeFlag = value;
 			// A body whose object becomes active again starts awake.
-			if (value && GetComponent<Rigidbody2D>() != null) { GetComponent<Rigidbody2D>().WakeUp(); }
+			Rigidbody2D body = value ? GetComponent<Rigidbody2D>() : null;
+			if (body != null) { body.WakeUp(); }
 			Engine.Refresh(this);
 		}
 

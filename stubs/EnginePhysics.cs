@@ -33,7 +33,7 @@ namespace UnityEngine
 		public void AddForce(Vector2 force)
 		{
 			// Adding a force wakes the body.
-			if (!isKinematic) { velocity += force / mass * Engine.Step; sleeping = false; }
+			if (!isKinematic) { velocity += force / mass * Engine.Step; WakeUp(); }
 		}
 		public void Sleep() { sleeping = true; }
 		public void WakeUp() { sleeping = false; }

@@ -290,9 +290,7 @@ public class JobTests
 	/// <summary>Jumps the first obstacle, then dies at the next one in hero1's world; returns where.</summary>
 	static float ScoreThenDie()
 	{
-		Assert.True(Play.Until(() => Play.Find("otc27(Clone)") != null, 5));
-		float first = Program.All().Where(g => g.name == "otc27(Clone)" && g.activeInHierarchy).Min(g => g.transform.position.x);
-		Play.JumpOver(first);
+		Play.JumpFirstObstacle();
 		Assert.True(Play.Until(() => Play.Score.isGameOver, 10));
 		return Utils.getXHero();
 	}

@@ -97,6 +97,13 @@ static class Play
 		Until(() => Hero1.x > x + 1.5f, 3);
 	}
 
+	/// <summary>Jumps the nearest placed otc27, the first obstacle of a run.</summary>
+	public static void JumpFirstObstacle()
+	{
+		Assert.True(Until(() => Find("otc27(Clone)") != null, 5));
+		JumpOver(Program.All().Where(g => g.name == "otc27(Clone)" && g.activeInHierarchy).Min(g => g.transform.position.x));
+	}
+
 	/// <summary>Runs the host as its own process (a fresh session), typing the commands; noFill is
 	/// the ADS_NO_FILL setting (null: every ad fills).</summary>
 	public static string Process(string scene, string prefs, string noFill, params string[] commands)

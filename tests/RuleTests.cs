@@ -73,8 +73,7 @@ public class RuleTests
 	{
 		Play.Scene("MainScene");
 		Play.StartRun();
-		Assert.True(Play.Until(() => Play.Find("otc27(Clone)") != null, 5));
-		Play.JumpOver(Program.All().Where(g => g.name == "otc27(Clone)" && g.activeInHierarchy).Min(g => g.transform.position.x));
+		Play.JumpFirstObstacle();
 		Assert.True(Play.Until(() => Play.Score.hero1.GetComponent<HeroScript>().grounded, 2));
 		Play.Tap(1000);
 		Assert.True(Play.Until(() => Play.Score.isGameOver, 5));

@@ -16,7 +16,7 @@ public class EnergyScript : MonoBehaviour {
     
     public bool canFly = true;
     
-    void Start()
+    void OnEnable()
     {
     	if(canFly)
     	{

@@ -235,9 +235,11 @@ public class JobTests
 		Play.Do("wait 0.25");
 		Assert.False(h1.isImmortal || h2.isImmortal);
 
-		// The spawner recycles the pattern behind; the next energy pattern still holds its pickup.
-		pickup.Recycle();
-		Place(Spawner.otc2, Play.Hero1.x, 5);
+		// A missed pattern is recycled behind; spawned again ahead, it stands there and still boosts.
+		GameObject missed = Place(Spawner.otc2, Play.Hero1.x - 10, 5);
+		Play.Do("wait 0.1");
+		missed.Recycle();
+		Assert.Same(missed, Place(Spawner.otc2, Play.Hero1.x + 1, 5));
 		Assert.True(Play.Until(() => h1.isImmortal, 1));
 		Assert.Equal(speed + 250, h1.maxSpeed);
 		// Held, the hero jumps what it meets on; obstacles far behind go back to the pool (job 7).

@@ -219,8 +219,10 @@ public class JobTests
 		float speed = h1.maxSpeed;
 		GameObject first = Program.All().First(g => g.name == "otc27(Clone)");
 		float firstX = first.transform.position.x;
+		GameObject missed = Place(Spawner.otc2, Play.Hero1.x - 10, 5);
 		GameObject pickup = Place(Spawner.otc2, Play.Hero1.x + 3, 5);
 		Assert.True(Play.Until(() => h1.isImmortal, 2));
+		missed.Recycle();
 		Play.Do("wait 0.1");
 		Assert.True(pickup == null);
 		Assert.True(h2.isImmortal);
@@ -235,11 +237,8 @@ public class JobTests
 		Play.Do("wait 0.25");
 		Assert.False(h1.isImmortal || h2.isImmortal);
 
-		// A missed pattern is recycled behind; spawned again ahead, it stands there and still boosts.
-		GameObject missed = Place(Spawner.otc2, Play.Hero1.x - 10, 5);
-		Play.Do("wait 0.1");
-		missed.Recycle();
-		Assert.Same(missed, Place(Spawner.otc2, Play.Hero1.x + 1, 5));
+		// The missed pattern, recycled behind, is spawned again ahead: it stands there and still boosts.
+		Assert.Same(missed, Place(Spawner.otc2, Play.Hero1.x, 5));
 		Assert.True(Play.Until(() => h1.isImmortal, 1));
 		Assert.Equal(speed + 250, h1.maxSpeed);
 		// Held, the hero jumps what it meets on; obstacles far behind go back to the pool (job 7).

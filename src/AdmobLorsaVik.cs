@@ -119,7 +119,12 @@ public class AdmobLorsaVik : MonoBehaviour {
 
 		}
 		interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+		interstitial.AdLoaded += HandleAdLoaded;
+		interstitial.AdOpened += HandleAdOpened;
+		interstitial.AdClosing += HandleAdClosing;
 		interstitial.AdClosed += HandleAdClosed;
+		interstitial.AdLeftApplication += HandleAdLeftApplication;
+		interstitial.AdFailedToLoad += AdFailedToLoadHandler;
 		AdRequest request = new AdRequest.Builder ().Build ();
 		interstitial.LoadAd(request);
 	}

@@ -17,8 +17,8 @@ public class CaygaiMiddleScript : MonoBehaviour {
 	public bool followHero = true;
 	
 	// Use this for initialization
-	void Start () {
-		// The y at first start is kept so every reuse starts from the same height.
+	void Awake () {
+		// The y at first activation is kept so every reuse starts from the same height.
 		originalY = transform.position.y;
 	
 	}

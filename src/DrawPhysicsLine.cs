@@ -74,6 +74,8 @@ public class DrawPhysicsLine : MonoBehaviour {
 	
 	// find angle for line rotation
 	float findAngle(Vector2 startPos, Vector2 endPos) {
+		// A click without a drag has no direction: the box lies flat.
+		if(startPos.x == endPos.x && startPos.y == endPos.y) return 0;
 		// Vertical ends divide by zero and give infinity, which Atan turns into 90 degrees.
 		float angle = Mathf.Abs(startPos.y - endPos.y) / Mathf.Abs(startPos.x - endPos.x);
 		// The sign flips when the segment falls from left to right, so the box tilts the same way

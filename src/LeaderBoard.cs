@@ -34,7 +34,7 @@ public class LeaderBoard : MonoBehaviour
 		Invoke("authenticate",0.5f);
 	}
 	void Awake(){
-
+		instance = this;
 	}
 
 
@@ -56,7 +56,9 @@ public class LeaderBoard : MonoBehaviour
 	void gameCenterAuthenticatedHandler(bool success)
 	{
 		Debug.Log("gameCenterAuthenticatedHandler " + success);
-		ScoreScript.getInstance().debugText.GetComponent<UnityEngine.UI.Text>().text = "Auth Success"; 
+		if (success && ScoreScript.getInstance().debugText != null) {
+			ScoreScript.getInstance().debugText.GetComponent<UnityEngine.UI.Text>().text = "Auth Success"; 
+		}
 	}
 
 		
@@ -70,10 +72,12 @@ public class LeaderBoard : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows success text whatever the value of success is.
+	/// Shows success text only when the report succeeded.
 	/// </summary>
 	void submitScoreHandler(bool success){
-		ScoreScript.getInstance().debugText.GetComponent<UnityEngine.UI.Text>().text = "SubmitScore Success"; 
+		if (success && ScoreScript.getInstance().debugText != null) {
+			ScoreScript.getInstance().debugText.GetComponent<UnityEngine.UI.Text>().text = "SubmitScore Success"; 
+		}
 	}
 	
 	public void showLeaderBoard() {

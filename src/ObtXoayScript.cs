@@ -54,8 +54,8 @@ public class ObtXoayScript : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (! startRotate) {
-			// Starts spinning once the hero is within startRotatePos units ahead.
+		if (! startRotate && !ScoreScript.getInstance ().isGameOver) {
+			// Starts spinning once the hero is within startRotatePos units ahead, while the game is on.
 			if(Utils.getXHero() > transform.position.x - startRotatePos){
 				startRotate = true;
 			}

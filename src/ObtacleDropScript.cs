@@ -19,7 +19,7 @@ public class ObtacleDropScript : MonoBehaviour {
 	private float originalY;
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 	
 		anim = gameObject.GetComponent<Animator> ();
 		// Raised 15 units once, and originalY keeps that raised height for reuse.
@@ -33,6 +33,7 @@ public class ObtacleDropScript : MonoBehaviour {
 		starDrop = false;
 		dropped = false;
 		startWarning = false;
+		GetComponent<BoxCollider2D>().isTrigger = false;
 	}
 
 	/// <summary>
@@ -70,7 +71,7 @@ public class ObtacleDropScript : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D collision){
 
 		// Layer 8 is compared as a raw index. After the first such hit, the block becomes a
-		// trigger so it no longer blocks.
+		// trigger so it no longer blocks, until OnEnable makes it solid again for reuse.
 		if (!dropped && collision.gameObject.layer == 8) {
 			ScoreScript.getInstance().stopWarning();
 			anim.SetBool("fall",true);

@@ -43,9 +43,9 @@ public class ObtacleMovingScript : MonoBehaviour {
 	void moveUp(){
 
 		if (moveUpDirection) {
-			iTween.MoveBy (gameObject, iTween.Hash ("y", GetComponent<Renderer> ().bounds.size.y, "easeType", "easeInOutElastic", "delay", .04, "time", 2f));
+			iTween.MoveBy (gameObject, iTween.Hash ("name", "MoveBy", "y", GetComponent<Renderer> ().bounds.size.y, "easeType", "easeInOutElastic", "delay", .04, "time", 2f));
 		} else {
-			iTween.MoveBy (gameObject, iTween.Hash ("y",-GetComponent<Renderer> ().bounds.size.y, "easeType", "easeInOutElastic", "delay", .04, "time", 2f));
+			iTween.MoveBy (gameObject, iTween.Hash ("name", "MoveBy", "y",-GetComponent<Renderer> ().bounds.size.y, "easeType", "easeInOutElastic", "delay", .04, "time", 2f));
 		}
 	}
 

@@ -7,8 +7,8 @@ public class SnowScript : MonoBehaviour {
 	public float frequency = 3.28f;
 	public float magnitude = 0.6f;
 
-	void Start () {
-		// Each flake creates a pool of itself on Start.
+	void OnEnable () {
+		// Each flake creates a pool of itself when enabled.
 		gameObject.CreatePool();
 		float scale = Random.Range (0.4f, 0.8f);
 

@@ -680,7 +680,7 @@ public class SpawnScript : MonoBehaviour
 	{
 		// Resets all spawn cursors, so calling this again starts the ground and obstacle sequence
 		// from the origin.
-		vertexCount = 0;
+		vertexCount = 1;
 		startPos = new Vector3(0, 0, 0);
 		endPos = startPos;
 		lastObtX = 0;
@@ -1297,6 +1297,16 @@ public class SpawnScript : MonoBehaviour
 			{
 				Destroy(snowList[0]);
 				snowList.RemoveAt(0);
+			}
+		}
+
+		// A line sits at the origin; its collider child stands at the segment's midpoint.
+		if (listLine.Count > 0)
+		{
+			if (listLine[0].transform.GetChild(0).position.x < gameObject.transform.position.x - 70.0f)
+			{
+				DestroyImmediate(listLine[0]);
+				listLine.RemoveAt(0);
 			}
 		}
 

@@ -114,7 +114,7 @@ public class iTween : MonoBehaviour {
 		iTween t = target.AddComponent<iTween>();
 		t.kind = kind;
 		t.args = a;
-		t.tweenName = a.ContainsKey("name") ? a["name"].ToString() : kind;
+		t.tweenName = a.ContainsKey("name") ? a["name"].ToString() : null;
 		t.time = Num(a, "time", 1f);
 		t.delay = Num(a, "delay", 0f);
 		t.ease = a.ContainsKey("easetype") ? a["easetype"].ToString().ToLower() : "linear";

@@ -108,6 +108,7 @@ public class JobTests
 		Assert.Contains("[analytics] event game playCount playCount 1", log);
 		Assert.Contains("[chartboost] cache rewarded video", log);
 		Assert.Contains("[admob] load", log);
+		Assert.Contains("[analytics] event Monetise AdmobFullPreloaded", log);
 		Assert.Contains("playcount=1", log.Substring(log.IndexOf("[prefs]")));
 	}
 

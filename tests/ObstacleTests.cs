@@ -17,10 +17,12 @@ public class ObstacleTests
 	public void DropBlockWarnsFallsAndLands()
 	{
 		Run();
-		Transform b = Part(Put(Spawner.otc3, 40));
+		GameObject root = Put(Spawner.otc3, 40);
+		Transform b = Part(root);
 		Play.Do("wait 0.1");
 		float high = b.position.y;
-		Assert.True(high > 10);
+		// 15 above where its pattern puts it (0.85).
+		Assert.Equal(15.85f, high, 0.01f);
 		Assert.Null(Play.Find("Warning"));
 
 		Assert.True(Play.Until(() => Play.Find("Warning") != null, 2));
@@ -40,6 +42,15 @@ public class ObstacleTests
 		Assert.True(b.GetComponent<BoxCollider2D>().isTrigger);
 		Assert.Null(Play.Find("Warning"));
 		Assert.False(Play.Score.isGameOver);
+
+		// Reused from the pool: it hangs solid at the same height and lands again.
+		root.Recycle();
+		Assert.Same(root, Put(Spawner.otc3, 17));
+		Assert.Equal(high, b.position.y, 0.01f);
+		Assert.False(b.GetComponent<BoxCollider2D>().isTrigger);
+		Play.Do("wait 0.02");
+		Assert.True(Play.Until(() => b.GetComponent<Rigidbody2D>() != null && Play.Find("Warning") == null, 2));
+		Assert.InRange(b.position.y, 0.6f, 1.1f);
 	}
 
 	[Fact]
@@ -47,22 +58,22 @@ public class ObstacleTests
 	{
 		Run();
 		Transform slide = Part(Put(Spawner.otc11, 30)), spin = Part(Put(Spawner.otc5, 32));
-		Transform middle = Part(Put(Spawner.otc6, 40)), patrol = Part(Put(Spawner.otc4, 45));
+		Transform middle = Part(Spawner.otc6.Spawn(new Vector3(Play.Hero1.x + 40, 1, 0), Quaternion.identity)), patrol = Part(Put(Spawner.otc4, 45));
 		float home = patrol.position.x;
 		List<float> patrolXs = new List<float>(), spins = new List<float>();
-		// 3.5 s: the hero comes to 5 units short of the middle block, which stands in its way.
+		// 3.5 s: the hero comes to 5 units short of the middle block.
 		for (int i = 0; i < 175; i++) {
 			Play.Do("wait 0.02");
 			float h = Play.Hero1.x;
 			if (h < slide.position.x - 25.3f) { Assert.Equal(-0.85f, slide.position.y, 0.01f); }
 			if (h < spin.position.x - 25.3f) { Assert.Equal(0f, spin.localRotation.eulerAngles.z); } else { spins.Add(spin.localRotation.eulerAngles.z); }
-			if (h < middle.position.x - 25.3f) { Assert.Equal(0f, middle.position.y, 0.01f); }
+			if (h < middle.position.x - 25.3f) { Assert.Equal(1f, middle.position.y, 0.01f); }
 			if (h < home - 25.3f) { Assert.Equal(home, patrol.position.x, 0.01f); } else { patrolXs.Add(patrol.position.x); }
 		}
 		Assert.False(Play.Score.isGameOver);
 		// Moving block: down by its height (1) in hero2's world; middle block: up 2.5 with hero1 visible.
 		Assert.Equal(-1.85f, slide.position.y, 0.05f);
-		Assert.Equal(2.5f, middle.position.y, 0.05f);
+		Assert.Equal(3.5f, middle.position.y, 0.05f);
 		// Rotating block keeps turning, 150 degrees a second.
 		Assert.True(spins.Count > 100 && spins.Zip(spins.Skip(1), (p, q) => p != q).All(turned => turned));
 		Assert.Equal(3f, (spins[spins.Count - 1] - spins[spins.Count - 2] + 360) % 360, 0.05f);

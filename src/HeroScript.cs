@@ -64,7 +64,7 @@ public class HeroScript : MonoBehaviour {
 	/// maxSpeed for good.
 	/// </summary>
 	public void immortal(){
-		source.PlayOneShot(boostSound, (float)Utils.volumeLevel);
+		source.PlayOneShot(boostSound, Utils.volumeLevel);
 		anim.SetBool("isBoost",true);
 		anim.SetBool("isDie",false);
 		anim.SetBool("isJump",false);
@@ -81,7 +81,7 @@ public class HeroScript : MonoBehaviour {
 	}
 
 	void unImmortal(){
-		source.PlayOneShot(unBoostSound, (float)Utils.volumeLevel);
+		source.PlayOneShot(unBoostSound, Utils.volumeLevel);
 		anim.SetBool("isBoost",false);
 		anim.SetBool("isDie",false);
 		anim.SetBool("isJump",false);
@@ -99,8 +99,8 @@ public class HeroScript : MonoBehaviour {
 
 		Camera.main.gameObject.GetComponent<Camera2DFollow>().stopBgSound();
 
-		source.PlayOneShot(hitSound[Random.Range(0,hitSound.Length)], (float)Utils.volumeLevel);
-		flashLight1 = (GameObject)Instantiate(flashLight,new Vector3(transform.position.x+ 0.5f,transform.position.y,-1),Quaternion.identity); 
+		source.PlayOneShot(hitSound[Random.Range(0,hitSound.Length)], Utils.volumeLevel);
+		flashLight1 = Instantiate(flashLight,new Vector3(transform.position.x+ 0.5f,transform.position.y,-1),Quaternion.identity); 
 		flashLight1Arr.Add(flashLight1);
 	
 		iTween.ScaleBy(flashLight1,iTween.Hash("x",3f,"y",3f,"time",0.1f));
@@ -221,7 +221,7 @@ public class HeroScript : MonoBehaviour {
 
 	public void playSoundJump(){
 		if (!source.isPlaying) {
-			source.PlayOneShot (jumpSound [Random.Range (0, jumpSound.Length)], (float)Utils.volumeLevel);
+			source.PlayOneShot (jumpSound [Random.Range (0, jumpSound.Length)], Utils.volumeLevel);
 		}
 	}
 
@@ -286,7 +286,7 @@ public class HeroScript : MonoBehaviour {
 		isVisible = !isVisible;
 		heroAnimation.GetComponent<Renderer>().enabled = isVisible;
 		if(isVisible){
-			source.PlayOneShot(switchSound, (float)Utils.volumeLevel);
+			source.PlayOneShot(switchSound, Utils.volumeLevel);
 			// Takes over the current target's velocity so speed carries across the switch.
 			GetComponent<Rigidbody2D>().velocity = cameraScript.target.GetComponent<Rigidbody2D>().velocity;
 			// set camera follow to

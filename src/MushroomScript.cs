@@ -33,7 +33,7 @@ public class MushroomScript : MonoBehaviour {
 				starDrop = true;
 				gameObject.transform.parent.gameObject.GetComponent<Animator>().SetBool("idle",false);
 				gameObject.transform.parent.gameObject.GetComponent<Animator>().SetBool("grow",true);
-				sound.PlayOneShot(soundGrow2[Random.Range(0,soundGrow2.Length)],(float)Utils.volumeLevel);
+				sound.PlayOneShot(soundGrow2[Random.Range(0,soundGrow2.Length)],Utils.volumeLevel);
 			}
 		}
 	}

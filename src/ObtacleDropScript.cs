@@ -58,7 +58,7 @@ public class ObtacleDropScript : MonoBehaviour {
 			
 			if(gameObject.transform.position.x < Mathf.Max(ScoreScript.getInstance().hero1.transform.position.x, ScoreScript.getInstance().hero2.transform.position.x) +16){
 				starDrop = true;
-				sound.PlayOneShot(dropSound, (float)Utils.volumeLevel);
+				sound.PlayOneShot(dropSound, Utils.volumeLevel);
 				Rigidbody2D r = gameObject.AddComponent<Rigidbody2D>();
 				r.mass=3000;
 				r.gravityScale = 4;

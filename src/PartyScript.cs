@@ -31,7 +31,7 @@ public class PartyScript : MonoBehaviour {
 	{
 		partyBody.GetComponent<Animator>().SetBool("idle",false);
 		partyBody.GetComponent<Animator>().SetBool("shoot",true);
-		audioSrc.PlayOneShot(boomboom, (float)Utils.volumeLevel);
+		audioSrc.PlayOneShot(boomboom, Utils.volumeLevel);
 		// Animator returns to idle one second after the shot.
 		Invoke("hidebody", 1f);
 		partyparticle.GetComponent<ParticleSystem>().Play();

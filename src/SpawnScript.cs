@@ -730,13 +730,13 @@ public class SpawnScript : MonoBehaviour
 		orderBlockArr = orderBlock.Split(',');
 
 
-		obj0 = (shuffleGameObjectArr(obj0));
-		obj = (shuffleGameObjectArr(obj));
-		obj2 = (shuffleGameObjectArr(obj2));
-		obj2a = (shuffleGameObjectArr(obj2a));
-		obj3 = (shuffleGameObjectArr(obj3));
-		obj4 = (shuffleGameObjectArr(obj4));
-		obj5 = (shuffleGameObjectArr(obj5));
+		obj0 = shuffleGameObjectArr(obj0);
+		obj = shuffleGameObjectArr(obj);
+		obj2 = shuffleGameObjectArr(obj2);
+		obj2a = shuffleGameObjectArr(obj2a);
+		obj3 = shuffleGameObjectArr(obj3);
+		obj4 = shuffleGameObjectArr(obj4);
+		obj5 = shuffleGameObjectArr(obj5);
 		// The mixed pool takes the already-shuffled graded blocks, excluding the beginner block.
 		mixedLevelBlock = new List<Level>();
 		mixedLevelBlock.AddRange(obj2);

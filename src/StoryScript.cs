@@ -26,7 +26,7 @@ public class StoryScript : MonoBehaviour {
 		else
 		{
 			// soundSrc is only assigned on this path. playStorySound is only reached from here.
-			soundSrc = (AudioSource)GetComponent<AudioSource>();
+			soundSrc = GetComponent<AudioSource>();
 			if (isFirstFrame)
 			{
 				// The first frame plays its sound on a 3 s timer, not when the fade starts.

@@ -17,7 +17,7 @@ public class TutorialScript : MonoBehaviour {
 	/// </summary>
 	public void appear () {
 	
-		soundSrc = (AudioSource)GetComponent<AudioSource>();
+		soundSrc = GetComponent<AudioSource>();
 		Invoke ("changetext", 2.0f);
 	}
 

@@ -14,17 +14,11 @@ public class LocalPushScript : MonoBehaviour {
 	/// </summary>
 	double getSeconds(int nextdays){
 		
-		TimeSpan ts;
-		
 		DateTime date1 = DateTime.Now.AddDays (nextdays);
 		
 		date1 = date1.AddHours (20 - DateTime.Now.Hour);
-		DateTime date2 = DateTime.Now;
 
-
-		ts = date1 - date2;
-
-		return ts.TotalSeconds;
+		return (date1 - DateTime.Now).TotalSeconds;
 		
 	}
 

@@ -19,7 +19,7 @@ public class ObtacleScript : MonoBehaviour {
 	private Vector3 originalPos;
 	// Use this for initialization
 	void Start () {
-		originalPos = new Vector3 (transform.localPosition.x ,transform.localPosition.y,transform.localPosition.z);
+		originalPos = transform.localPosition;
 		if (zAxis < 0 || zAxis > 0) {
 			transform.position = new Vector3(transform.position.x,transform.position.y,zAxis);
 		}
@@ -38,7 +38,7 @@ public class ObtacleScript : MonoBehaviour {
 		if (gameObject.GetComponent<PolygonCollider2D>() != null) {
 			gameObject.GetComponent<PolygonCollider2D>().enabled = true;	
 		}
-		transform.localPosition = new Vector3 (originalPos.x,originalPos.y,originalPos.z);
+		transform.localPosition = originalPos;
 	}
 
 	void OnEnable(){

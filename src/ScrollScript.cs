@@ -38,8 +38,7 @@ public class ScrollScript : MonoBehaviour {
 			}
 			o += gap;
 		}
-		Vector2 yOffset2 = new Vector2(o * speed  * ScoreScript.getInstance().scrollBackgroundDirection, this.yOffset);
-		GetComponent<Renderer>().material.mainTextureOffset = yOffset2;
+		GetComponent<Renderer>().material.mainTextureOffset = new Vector2(o * speed  * ScoreScript.getInstance().scrollBackgroundDirection, this.yOffset);
 	}
 
 }

@@ -1372,7 +1372,7 @@ public class SpawnScript : MonoBehaviour
 
 		col.gameObject.layer = LayerMask.NameToLayer("Ground");
 		// Parenting to the line lets DestroyImmediate on the line also remove its collider.
-		col.GetComponent<Collider2D>().transform.parent = line.transform;
+		col.transform.parent = line.transform;
 		// The collider spans the whole segment: a flat 60-unit segment gets a 60 × 0.7 box centred
 		// at its midpoint. 0.7 matches the line width.
 		float lenght = Vector3.Distance(startPos, endPos);
@@ -1380,7 +1380,7 @@ public class SpawnScript : MonoBehaviour
 		Vector3 midPoint = (startPos + endPos) / 2;
 		col.transform.position = midPoint;
 		float angle = findAngle(startPos, endPos);
-		col.GetComponent<Collider2D>().transform.Rotate(0, 0, angle);
+		col.transform.Rotate(0, 0, angle);
 	}
 
 	float findAngle(Vector2 startPos1, Vector2 endPos1)

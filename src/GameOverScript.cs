@@ -56,7 +56,7 @@ public class GameOverScript : MonoBehaviour {
 			// Set here so the camera and other scripts stop reacting at once.
 			ScoreScript.getInstance().isGameOver = true;
 		
-			score = PlayerPrefs.GetInt("previousScore");
+			score = PlayerPrefs.GetInt(ScoreScript.PREVIOUS_SCORE);
 
 			scoreText = gameObject.GetComponent<Text>();
 		

@@ -183,7 +183,7 @@ public class ScoreScript: MonoBehaviour
 
 		// Lerp moves the field of view a fraction of the way each step, so it nears 93 without
 		// reaching it; the upper bound of 93 stops the zoom once it gets there.
-		if (score >= 5 && score < 10 && Camera.main.fieldOfView < 93) {
+		if (score >= 5 && score < 10 && Camera.main.fieldOfView < zoomOut1) {
 			Camera.main.fieldOfView = Mathf.Lerp(Camera.main.fieldOfView, zoomOut1, Time.deltaTime * speedZoom) ;
 		}
 

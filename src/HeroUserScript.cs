@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 public class HeroUserScript : MonoBehaviour {
 
-	private HeroScript hero1Script;
+	private HeroScript heroScript;
 	// Use this for initialization
 	void Start () {
-		hero1Script = GetComponent<HeroScript>();
+		heroScript = GetComponent<HeroScript>();
 	}
 
 	void FixedUpdate(){
@@ -19,9 +19,9 @@ public class HeroUserScript : MonoBehaviour {
 		if (ScoreScript.getInstance ().isGameOver) {
 			return;
 		}
-		if (hero1Script.isVisible) {
+		if (heroScript.isVisible) {
 			// A constant 0.1 input, so run speed is 0.1 * maxSpeed.
-			hero1Script.Move (0.1f);
+			heroScript.Move (0.1f);
 		}
 
 
@@ -54,32 +54,32 @@ public class HeroUserScript : MonoBehaviour {
 			}
 			// Hero1 jumps on the left half and hero2 on the right; the other half switches. When
 			// hidden, either half switches back.
-			if (hero1Script.isHero1) {
+			if (heroScript.isHero1) {
 				if (isLeft){
 
-					if (hero1Script.isVisible) {
-						hero1Script.Jump (1);
+					if (heroScript.isVisible) {
+						heroScript.Jump (1);
 					} else {
-						hero1Script.SwitchWorld();
+						heroScript.SwitchWorld();
 					}
 
 
 				}
-				if (!isLeft && hero1Script.isVisible) {
-					hero1Script.SwitchWorld(); 
+				if (!isLeft && heroScript.isVisible) {
+					heroScript.SwitchWorld(); 
 				} 
-			} else if (!hero1Script.isHero1) {
+			} else if (!heroScript.isHero1) {
 				if (!isLeft) {
 
-					if (hero1Script.isVisible) {
-						hero1Script.Jump (-1);
+					if (heroScript.isVisible) {
+						heroScript.Jump (-1);
 					} else {
-						hero1Script.SwitchWorld();
+						heroScript.SwitchWorld();
 					}
 
 				}
-				if (isLeft && hero1Script.isVisible) {
-					hero1Script.SwitchWorld(); 
+				if (isLeft && heroScript.isVisible) {
+					heroScript.SwitchWorld(); 
 				} 
 			}
 		

@@ -308,9 +308,9 @@ public class HeroScript : MonoBehaviour {
 	/// Sum of the ground distances above and below. A ray that hits nothing reports 0.
 	/// </summary>
 	public float distanceToGround(){
-		RaycastHit2D hitt = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y), -Vector2.up, Mathf.Infinity, whatIsGround); //Shoot ray down
-		RaycastHit2D hit1 = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y), Vector2.up, Mathf.Infinity, whatIsGround); //Shoot ray up
-		return Mathf.Abs(hitt.distance) + Mathf.Abs(hit1.distance);
+		RaycastHit2D hitDown = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y), -Vector2.up, Mathf.Infinity, whatIsGround); //Shoot ray down
+		RaycastHit2D hitUp = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y), Vector2.up, Mathf.Infinity, whatIsGround); //Shoot ray up
+		return Mathf.Abs(hitDown.distance) + Mathf.Abs(hitUp.distance);
 	}
 
 	void setSwitchingWorldFalse(){

@@ -34,16 +34,16 @@ public class ObtXoayScript : MonoBehaviour {
 	
 	void FixedUpdate(){
 		if (hasPassed) { return; }
-		RaycastHit2D hit = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y), Vector2.up, Mathf.Infinity, whatIsHero);
+		RaycastHit2D hitUp = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y), Vector2.up, Mathf.Infinity, whatIsHero);
 		
 		// A ray that hits nothing has distance 0, so a positive distance means a hero is in line.
-		if (hit.distance > 0) {
+		if (hitUp.distance > 0) {
 			hasPassed = true;
 			// Check su kien vuot qua
 			ScoreScript.getInstance ().IncreaseScore();
 		} else {
-			RaycastHit2D hitt = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y), -Vector2.up, Mathf.Infinity, whatIsHero);
-			if(hitt.distance > 0){
+			RaycastHit2D hitDown = Physics2D.Raycast(new Vector2(transform.position.x, transform.position.y), -Vector2.up, Mathf.Infinity, whatIsHero);
+			if(hitDown.distance > 0){
 				hasPassed = true;
 				// Check su kien vuot qua
 				ScoreScript.getInstance ().IncreaseScore();

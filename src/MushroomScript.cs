@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MushroomScript : MonoBehaviour {
 
-	private bool starDrop;
+	private bool startDrop;
 	private bool dropped;
 
 	public AudioClip[] soundGrow2;
@@ -17,7 +17,7 @@ public class MushroomScript : MonoBehaviour {
 	/// Flags reset on each enable so a pooled or re-enabled pickup can grow and land again.
 	/// </summary>
 	void OnEnable(){
-		starDrop = false;
+		startDrop = false;
 		dropped = false;
 
 		gameObject.transform.parent.gameObject.GetComponent<Animator>().SetBool("grow",false);
@@ -25,12 +25,12 @@ public class MushroomScript : MonoBehaviour {
 	
 	void FixedUpdate () {
 		
-		if (!starDrop) {
+		if (!startDrop) {
 			// Triggers once the parent's x is less than 14 units ahead of the further-right hero,
 			// e.g. heroes at 10 and 20 trigger it when the parent is below 34.
 			if(gameObject.transform.parent.transform.position.x < Mathf.Max(ScoreScript.getInstance().hero1.transform.position.x,ScoreScript.getInstance().hero2.transform.position.x) + 14
 				) {
-				starDrop = true;
+				startDrop = true;
 				gameObject.transform.parent.gameObject.GetComponent<Animator>().SetBool("idle",false);
 				gameObject.transform.parent.gameObject.GetComponent<Animator>().SetBool("grow",true);
 				sound.PlayOneShot(soundGrow2[Random.Range(0,soundGrow2.Length)],Utils.volumeLevel);

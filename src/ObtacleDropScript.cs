@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ObtacleDropScript : MonoBehaviour {
 
-	private bool starDrop;
+	private bool startDrop;
 
 	private bool dropped;
 
@@ -30,7 +30,7 @@ public class ObtacleDropScript : MonoBehaviour {
 
 	void OnEnable(){
 		gameObject.transform.position = new Vector3 (gameObject.transform.position.x , originalY, gameObject.transform.position.z);
-		starDrop = false;
+		startDrop = false;
 		dropped = false;
 		startWarning = false;
 		GetComponent<BoxCollider2D>().isTrigger = false;
@@ -54,10 +54,10 @@ public class ObtacleDropScript : MonoBehaviour {
 				ScoreScript.getInstance().startWarning();
 			}
 		}
-		if (!starDrop) {
+		if (!startDrop) {
 			
 			if(gameObject.transform.position.x < Mathf.Max(ScoreScript.getInstance().hero1.transform.position.x, ScoreScript.getInstance().hero2.transform.position.x) +16){
-				starDrop = true;
+				startDrop = true;
 				sound.PlayOneShot(dropSound, Utils.volumeLevel);
 				Rigidbody2D r = gameObject.AddComponent<Rigidbody2D>();
 				r.mass=3000;

@@ -370,14 +370,14 @@ public class ScoreScript: MonoBehaviour
 
 			// Child order in the prefab matters: 1 is the backdrop, 2 declines (game over), 3
 			// watches the video.
-			Button tempButton = videoPopup.transform.GetChild(2).GetComponent<Button>();
-			tempButton.onClick.AddListener(() => 
+			Button btnNo = videoPopup.transform.GetChild(2).GetComponent<Button>();
+			btnNo.onClick.AddListener(() => 
 			{
 				doGameOver();
 			});
 
-			Button tempButton2 = videoPopup.transform.GetChild(3).GetComponent<Button>();
-			tempButton2.onClick.AddListener(() => 
+			Button btnWatch = videoPopup.transform.GetChild(3).GetComponent<Button>();
+			btnWatch.onClick.AddListener(() => 
 			{
 				doWatchVideo();
 			});

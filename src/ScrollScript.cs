@@ -10,7 +10,7 @@ public class ScrollScript : MonoBehaviour {
 	/// <summary>
 	/// Starts one step in, so the first frame is already offset.
 	/// </summary>
-	float o = gap;
+	float offset = gap;
 
 	private int scrollBackgroundDirectionPrivate = 1;
 
@@ -24,7 +24,7 @@ public class ScrollScript : MonoBehaviour {
 	}
 
 	void FixedUpdate () {
-		// Only forward scrolling advances or resets the offset; in reverse o stays fixed and the
+		// Only forward scrolling advances or resets the offset; in reverse offset stays fixed and the
 		// sign flip moves the texture back.
 		if (ScoreScript.getInstance().scrollBackgroundDirection == 1) {
 			if (!gameObject.activeSelf) {
@@ -33,12 +33,12 @@ public class ScrollScript : MonoBehaviour {
 			if (ScoreScript.getInstance ().isGameOver) {
 				// Resets the offset to zero when the game is over, so the next run starts from the
 				// texture's start.
-				o = 0;
+				offset = 0;
 				return;
 			}
-			o += gap;
+			offset += gap;
 		}
-		GetComponent<Renderer>().material.mainTextureOffset = new Vector2(o * speed  * ScoreScript.getInstance().scrollBackgroundDirection, this.yOffset);
+		GetComponent<Renderer>().material.mainTextureOffset = new Vector2(offset * speed  * ScoreScript.getInstance().scrollBackgroundDirection, this.yOffset);
 	}
 
 }

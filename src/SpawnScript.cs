@@ -32,7 +32,7 @@ public class SpawnScript : MonoBehaviour
 	public GameObject snow;
 
 	/// <summary>
-	/// One obstacle inside a pattern. name selects the prefab through getObtacleByNam. x is an
+	/// One obstacle inside a pattern. name selects the prefab through getObtacleByName. x is an
 	/// offset from the pattern start, and y is a height.
 	/// </summary>
 	struct Obtacle
@@ -730,13 +730,13 @@ public class SpawnScript : MonoBehaviour
 		orderBlockArr = orderBlock.Split(',');
 
 
-		obj0 = shuffleGameObjectArr(obj0);
-		obj = shuffleGameObjectArr(obj);
-		obj2 = shuffleGameObjectArr(obj2);
-		obj2a = shuffleGameObjectArr(obj2a);
-		obj3 = shuffleGameObjectArr(obj3);
-		obj4 = shuffleGameObjectArr(obj4);
-		obj5 = shuffleGameObjectArr(obj5);
+		obj0 = shuffleLevels(obj0);
+		obj = shuffleLevels(obj);
+		obj2 = shuffleLevels(obj2);
+		obj2a = shuffleLevels(obj2a);
+		obj3 = shuffleLevels(obj3);
+		obj4 = shuffleLevels(obj4);
+		obj5 = shuffleLevels(obj5);
 		// The mixed pool takes the already-shuffled graded blocks, excluding the beginner block.
 		mixedLevelBlock = new List<Level>();
 		mixedLevelBlock.AddRange(obj2);
@@ -755,7 +755,7 @@ public class SpawnScript : MonoBehaviour
 	/// list instance is returned, so callers that reassign the result still hold the list they
 	/// passed in.
 	/// </summary>
-	List<Level> shuffleGameObjectArr(List<Level> arr)
+	List<Level> shuffleLevels(List<Level> arr)
 	{
 		for (int i = 0; i < arr.Count; i++)
 		{
@@ -827,7 +827,7 @@ public class SpawnScript : MonoBehaviour
 	/// <summary>
 	/// Maps a pattern entry's name to its prefab field. Any name not listed here gets otc1.
 	/// </summary>
-	GameObject getObtacleByNam(string name)
+	GameObject getObtacleByName(string name)
 	{
 		switch (name)
 		{
@@ -981,7 +981,7 @@ public class SpawnScript : MonoBehaviour
 		{
 			// Each obstacle's x is an offset from the pattern start, while y is used as an
 			// absolute height.
-			listObs.Add(getObtacleByNam(listObj[m].name).Spawn(new Vector3(xAxis + listObj[m].x, listObj[m].y, 0), Quaternion.identity));
+			listObs.Add(getObtacleByName(listObj[m].name).Spawn(new Vector3(xAxis + listObj[m].x, listObj[m].y, 0), Quaternion.identity));
 		}
 	}
 
@@ -1024,7 +1024,7 @@ public class SpawnScript : MonoBehaviour
 						// moves to the next key in the order.
 						if (currentBlock >= obj0.Count - 1)
 						{
-							obj0 = shuffleGameObjectArr(obj0);
+							obj0 = shuffleLevels(obj0);
 							currentBlock = 0;
 							currentBlockLevel++;
 						}
@@ -1043,7 +1043,7 @@ public class SpawnScript : MonoBehaviour
 						instantiateGameObjectObs(obj, currentBlock);
 						if (currentBlock >= obj.Count - 1)
 						{
-							obj = shuffleGameObjectArr(obj);
+							obj = shuffleLevels(obj);
 							currentBlock = 0;
 							currentBlockLevel++;
 						}
@@ -1061,7 +1061,7 @@ public class SpawnScript : MonoBehaviour
 						instantiateGameObjectObs(obj2, currentBlock);
 						if (currentBlock >= obj2.Count - 1)
 						{
-							obj2 = shuffleGameObjectArr(obj2);
+							obj2 = shuffleLevels(obj2);
 							currentBlock = 0;
 							currentBlockLevel++;
 						}
@@ -1079,7 +1079,7 @@ public class SpawnScript : MonoBehaviour
 						instantiateGameObjectObs(obj2a, currentBlock);
 						if (currentBlock >= obj2a.Count - 1)
 						{
-							obj2a = shuffleGameObjectArr(obj2a);
+							obj2a = shuffleLevels(obj2a);
 							currentBlock = 0;
 							currentBlockLevel++;
 						}
@@ -1097,7 +1097,7 @@ public class SpawnScript : MonoBehaviour
 						instantiateGameObjectObs(obj3, currentBlock);
 						if (currentBlock >= obj3.Count - 1)
 						{
-							obj3 = shuffleGameObjectArr(obj3);
+							obj3 = shuffleLevels(obj3);
 							currentBlock = 0;
 							currentBlockLevel++;
 						}
@@ -1115,7 +1115,7 @@ public class SpawnScript : MonoBehaviour
 						instantiateGameObjectObs(obj4, currentBlock);
 						if (currentBlock >= obj4.Count - 1)
 						{
-							obj4 = shuffleGameObjectArr(obj4);
+							obj4 = shuffleLevels(obj4);
 							currentBlock = 0;
 							currentBlockLevel++;
 						}
@@ -1133,7 +1133,7 @@ public class SpawnScript : MonoBehaviour
 						instantiateGameObjectObs(obj5, currentBlock);
 						if (currentBlock >= obj5.Count - 1)
 						{
-							obj5 = shuffleGameObjectArr(obj5);
+							obj5 = shuffleLevels(obj5);
 							currentBlock = 0;
 							currentBlockLevel++;
 						}
@@ -1151,7 +1151,7 @@ public class SpawnScript : MonoBehaviour
 						instantiateGameObjectObs(obj6, currentBlock);
 						if (currentBlock >= obj6.Count - 1)
 						{
-							obj6 = shuffleGameObjectArr(obj6);
+							obj6 = shuffleLevels(obj6);
 							currentBlock = 0;
 							currentBlockLevel++;
 						}
@@ -1366,17 +1366,17 @@ public class SpawnScript : MonoBehaviour
 
 	private void addColliderToLine(LineRenderer line)
 	{
-		GameObject GameObjColListLine = new GameObject("Collider");
-		BoxCollider2D col = GameObjColListLine.AddComponent<BoxCollider2D>();
-		listCol.Add(GameObjColListLine);
+		GameObject colliderObject = new GameObject("Collider");
+		BoxCollider2D col = colliderObject.AddComponent<BoxCollider2D>();
+		listCol.Add(colliderObject);
 
 		col.gameObject.layer = LayerMask.NameToLayer("Ground");
 		// Parenting to the line lets DestroyImmediate on the line also remove its collider.
 		col.transform.parent = line.transform;
 		// The collider spans the whole segment: a flat 60-unit segment gets a 60 × 0.7 box centred
 		// at its midpoint. 0.7 matches the line width.
-		float lenght = Vector3.Distance(startPos, endPos);
-		col.size = new Vector3(lenght, 0.7f, 0f);
+		float length = Vector3.Distance(startPos, endPos);
+		col.size = new Vector3(length, 0.7f, 0f);
 		Vector3 midPoint = (startPos + endPos) / 2;
 		col.transform.position = midPoint;
 		float angle = findAngle(startPos, endPos);

@@ -1,8 +1,3 @@
-#region
-
-
-#endregion
-
 namespace GooglePlayGames.BasicApi.Multiplayer
 {
     public delegate void MatchDelegate(TurnBasedMatch match, bool shouldAutoLaunch);

@@ -85,7 +85,7 @@ public class AdmobLorsaVik : MonoBehaviour {
 		ScoreScript.getInstance().debugText.GetComponent<UnityEngine.UI.Text>().text="Admob: HandleAdLeftApplication";
 		googleAnalytics.LogEvent ("Monetise", "AdmobTouched", "AdmobTouched", 0);
 	}
-	void AdFailedToLoadHandler(object Sender,AdFailedToLoadEventArgs args){	
+	void AdFailedToLoadHandler(object sender,AdFailedToLoadEventArgs args){	
 		cacheFailed = true;
 		print ("AdFailedToLoadHandler"+args.Message);
 		ScoreScript.getInstance().debugText.GetComponent<UnityEngine.UI.Text>().text="Admob: AdFailedToLoadHandler";

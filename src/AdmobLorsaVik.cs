@@ -27,6 +27,16 @@ public class AdmobLorsaVik : MonoBehaviour {
 	{
 		instance = this;
 		
+		createInterstitial();
+		googleAnalytics.LogEvent ("Monetise", "InitAdmob", "InitAdmob", 0);
+		
+	}
+
+	/// <summary>
+	/// A new interstitial with every handler hooked, for Start and for each preload.
+	/// </summary>
+	void createInterstitial()
+	{
 		interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
 		interstitial.AdLoaded += HandleAdLoaded;
 		interstitial.AdOpened += HandleAdOpened;
@@ -34,8 +44,6 @@ public class AdmobLorsaVik : MonoBehaviour {
 		interstitial.AdClosed += HandleAdClosed;
 		interstitial.AdLeftApplication += HandleAdLeftApplication;
 		interstitial.AdFailedToLoad += AdFailedToLoadHandler;
-		googleAnalytics.LogEvent ("Monetise", "InitAdmob", "InitAdmob", 0);
-		
 	}
 
 	public bool hasAd(){
@@ -118,13 +126,7 @@ public class AdmobLorsaVik : MonoBehaviour {
 			interstitial.Destroy ();
 
 		}
-		interstitial = new InterstitialAd("YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
-		interstitial.AdLoaded += HandleAdLoaded;
-		interstitial.AdOpened += HandleAdOpened;
-		interstitial.AdClosing += HandleAdClosing;
-		interstitial.AdClosed += HandleAdClosed;
-		interstitial.AdLeftApplication += HandleAdLeftApplication;
-		interstitial.AdFailedToLoad += AdFailedToLoadHandler;
+		createInterstitial();
 		AdRequest request = new AdRequest.Builder ().Build ();
 		interstitial.LoadAd(request);
 	}
